@@ -1,0 +1,12 @@
+namespace FluffyUnderware.Curvy
+{
+  /// <summary>
+  /// Clamp is 0, the value of any unset field.
+  /// </summary>
+  public enum CurvyClamping
+  {
+    Clamp,
+    Loop,
+    PingPong,
+  }
+}
