@@ -5,7 +5,6 @@ using System.Linq;
 using DG.Tweening;
 using GameDataEditor;
 using UnityEngine;
-using Nullspace;
 using UnityEngine.UI;
 using VascoGames.Rateme;
 

@@ -292,7 +292,7 @@ public class JointItemConfigure
     public int targetDirection =1 ;
     public float targetTime = 1;  
 
-    public void BeginAction(System.Action<GameObject> callBack, int parentDirection =0 )
+    public void BeginAction(System.Action<GameObject> callBack = null, int parentDirection =0 )
     {
         item.actionLimit = targetLimit;
         item.actionTargetTime = targetTime;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using RedBlueGames;
 using UnityEngine.UI;
 using DG.Tweening;
 /// <summary>

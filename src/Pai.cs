@@ -1,5 +1,4 @@
 using UnityEngine;
-using RedBlueGames;
 using DG.Tweening;
 /// <summary>
 /// 金币类

@@ -1,5 +1,4 @@
 using UnityEngine;
-using RedBlueGames;
 using UnityStandardAssets.CrossPlatformInput;
 using GameDataEditor;
 /// <summary>

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using RedBlueGames;
 using UnityEngine;
 
 public class Tip : MonoBehaviour

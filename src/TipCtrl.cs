@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using RedBlueGames;
 using UnityEngine.UI;
 using DG.Tweening;
 

@@ -1,4 +1,3 @@
-using vg_MoreGame;
 using UnityEngine;
 using WelbeVel.MoreGames;
 using UnityEngine.Events;

@@ -203,7 +203,7 @@ public class ZallalinSDK : MonoBehaviour
         }
     }
 
-    public void ShowInterstisialAdmob(string id)
+    public void ShowInterstisialAdmob(string id = null)
     {
         InterstitialAdConflictObjects.HideAllConflictObjects();
         Debug.Log(string.Format("ShowInterstisialAdmob : {0} , Priority_Ad( 1 Admob , 2 UnityAds , 3 Own Ad): {1} --> Time : {2}",

@@ -9,18 +9,18 @@ namespace GameDataEditor
 /// field name: key "Truck1" with field "money" is stored as "Truck1_money".
 /// </summary>
 [Serializable]
-public class GDETrashmasterData : IGDEData
+public class GDEItemData : IGDEData
 {
     /// <summary>
     /// The key stays empty until a load assigns one, so setters called before then save under a
     /// name with no data prefix.
     /// </summary>
-    public GDETrashmasterData()
+    public GDEItemData()
     {
         _key = string.Empty;
     }
     
-    public GDETrashmasterData(string key)
+    public GDEItemData(string key)
     {
         _key = key;
     }
@@ -194,10 +194,28 @@ public class GDETrashmasterData : IGDEData
             }
         } 
     }
+    /// <summary>
+    /// trashmasterItem is of type string.
+    /// </summary>
+    [SerializeField]
+    private string _trashmasterItem;
+    private static string trashmasterItemKey = "trashmasterItem";
+    public string trashmasterItem
+    { 
+        get { return _trashmasterItem; }
+        set
+        {
+            if (_trashmasterItem != value)
+            {
+                _trashmasterItem = value;
+                GDEDataManager.SetString(_key + "_" + trashmasterItemKey, _trashmasterItem);
+            }
+        } 
+    }
     
     
     /// <summary>
-    /// Initializes a new instance of Trashmaster with data read from the given dictionary.
+    /// Initializes a new instance of Item with data read from the given dictionary.
     /// </summary>
     /// <param name="dict">Dict containing data values, typically read from JSON file.</param>
     public override void LoadFromDict(string dataKey, Dictionary<string, object> dict)
@@ -223,6 +241,7 @@ public class GDETrashmasterData : IGDEData
                dict.TryGetString(iconKey, out _icon);
                dict.TryGetString(purcharkeyKey, out _purcharkey);
                dict.TryGetColor(paintcolorKey, out _paintcolor);
+               dict.TryGetString(trashmasterItemKey, out _trashmasterItem);
         // This runs after the dictionary reads so saved values override the defaults. A default
         // only survives where nothing was saved.
         LoadFromSavedData(dataKey);
@@ -248,6 +267,7 @@ public class GDETrashmasterData : IGDEData
         _icon = GDEDataManager.GetString(_key + "_" + iconKey, _icon);
         _purcharkey = GDEDataManager.GetString(_key + "_" + purcharkeyKey, _purcharkey);
         _paintcolor = GDEDataManager.GetColor(_key + "_" + paintcolorKey, _paintcolor);
+        _trashmasterItem = GDEDataManager.GetString(_key + "_" + trashmasterItemKey, _trashmasterItem);
     }
     
     public void Reset_isunlcok()
@@ -315,10 +335,17 @@ public class GDETrashmasterData : IGDEData
         GDEDataManager.Get(_key, out dict);
         dict.TryGetColor(paintcolorKey, out _paintcolor);
     }
+    public void Reset_trashmasterItem()
+    {
+        GDEDataManager.ResetToDefault(_key, trashmasterItemKey);
+        Dictionary<string, object> dict;
+        GDEDataManager.Get(_key, out dict);
+        dict.TryGetString(trashmasterItemKey, out _trashmasterItem);
+    }
     
     public void ResetAll()
     { 
-        // Each call touches one field key, so their order does not matter. All nine keys must be
+        // Each call touches one field key, so their order does not matter. All ten keys must be
         // listed here, or an omitted field keeps its saved value on reload.
         GDEDataManager.ResetToDefault(_key, isunlcokKey);
         GDEDataManager.ResetToDefault(_key, moneyKey);
@@ -329,6 +356,7 @@ public class GDETrashmasterData : IGDEData
         GDEDataManager.ResetToDefault(_key, maxfullCapacityKey);
         GDEDataManager.ResetToDefault(_key, realMoneyKey);
         GDEDataManager.ResetToDefault(_key, purcharkeyKey);
+        GDEDataManager.ResetToDefault(_key, trashmasterItemKey);
         Dictionary<string, object> dict;
         GDEDataManager.Get(_key, out dict);
         // Reloading through LoadFromDict runs the saved-data pass again after the defaults are

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// One named camera preset of SmoothFollow. ChangeCameraByName copies every field but the name
+/// onto the camera.
+/// </summary>
+[System.Serializable]
+public class SmoothFollowData
+{
+    public string name = "Camera1";
+    public float distance = 10.0f;
+    public float height = 5.0f;
+    public float heightDamping;
+    public float rotationDamping;
+    public float distanceScale = 1f;
+    public float angleOffset = 0f;
+    public Vector3 positionOffset;
+    public Vector3 rotationOffset;
+    public bool isDetectWall;
+    public LayerMask cullLayer;
+}

@@ -1,0 +1,21 @@
+// Stand-in for Unity's Rect: a 2D rectangle by position and size.
+namespace UnityEngine
+{
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+
+        public Vector2 size { get { return new Vector2(width, height); } }
+    }
+}
