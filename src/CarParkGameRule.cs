@@ -260,6 +260,7 @@ public class CarParkGameRule : MonoBehaviour
         NotificationCenter.DefaultCenter.AddObserver(this, "TriggerDeathHole");
         NotificationCenter.DefaultCenter.AddObserver(this, "CheckFirstLevelAnimation");
         NotificationCenter.DefaultCenter.AddObserver(this, "RecivedTrashmaster");
+        NotificationCenter.DefaultCenter.AddObserver(this, "HideClearTrashButton");
 
         this.Invoke("PlayMusic", 0.1f);
 
@@ -621,7 +622,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public void TriggerDeathHole(NotificationCenter.Notification note)
     {
-
+        CarDead();
     }
 
     /// <summary>

@@ -92,7 +92,7 @@ public class CarParkUICtrl : MonoBehaviour
         {
             ctrls[i].SetActive(false);
         }
-        ctrls[Mathf.Clamp(PlayerPrefs.GetInt("CtrlType", 0), 0, ctrls.Length)].SetActive(true);
+        ctrls[Mathf.Clamp(PlayerPrefs.GetInt("CtrlType", 0), 0, ctrls.Length - 1)].SetActive(true);
     }
 
     public void FreshCtrlType(NotificationCenter.Notification note)

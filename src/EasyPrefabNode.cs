@@ -167,6 +167,7 @@ public class EasyPrefabNode : MonoBehaviour {
             if (tarTrans.GetComponent<EasyPrefabNode>()!=null)
             {
                 data.name = tarTrans.GetComponent<EasyPrefabNode>().assetName;
+                data.prefab = Resources.Load<GameObject>(data.name);
                 data.position = tarTrans.localPosition;
                 data.angle = tarTrans.localEulerAngles;
                 data.scale = tarTrans.localScale;
@@ -196,6 +197,7 @@ public class EasyPrefabNode : MonoBehaviour {
             if (tarTrans.GetComponent<EasyPrefabNode>()!=null)
             {
                 data.name = tarTrans.GetComponent<EasyPrefabNode>().assetName;
+                data.prefab = Resources.Load<GameObject>(data.name);
                 data.position = tarTrans.localPosition;
                 data.angle = tarTrans.localEulerAngles;
                 data.scale = tarTrans.localScale;

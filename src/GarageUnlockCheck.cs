@@ -19,7 +19,7 @@ public class GarageUnlockCheck : MonoBehaviour {
         userData = Main.Sington().GetUserData();
         preCarData = targetGarage.GetNowCar();
         preCoinCount = userData.money;
-        containeAvailable.SetActive(CheckItemUnlock(preCarData.paint_list,preCoinCount)&&preCarData.isunlcok);
+        containeAvailable.SetActive(CheckItemUnlock(preCarData.trashmaster_list,preCoinCount)&&preCarData.isunlcok);
         paintUnlockAvailable.SetActive(CheckItemUnlock(preCarData.paint_list,preCoinCount)&& preCarData.isunlcok);
         tyreUnlockAvailable.SetActive(CheckItemUnlock(preCarData.wheel_list, preCoinCount) && preCarData.isunlcok);
         upgradeAvailable.SetActive(CheckUpgrade(preCarData,preCoinCount)&&preCarData.isunlcok);

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
-public class GoUpTriger : MonoBehaviour
+public class GoUpTriger : RideTriger
 {
-    public GameObject car;
-    public bool havePeople;
     // Use this for initialization
     void Start()
     {

@@ -90,7 +90,7 @@ public class ModeInfo : MonoBehaviour {
         int NowStar = 0;
         for (int i = 0; i < 40; i++)
         {
-            NowStar += Main.Sington().GetNowLevelData(i).nowStars;
+            NowStar += Main.Sington().GetNowLevelData(i + 1).nowStars;
         }
         return NowStar;
     }

@@ -7,6 +7,15 @@ public class SceneObjectPrefabReplace : MonoBehaviour
 	public bool usePrefabName;
 	public bool ignoreLocalScale;
 
+	[ContextMenu("ReplaceWithPrefab")]
+	public void ReplaceWithPrefab()
+	{
+		GameObject instance = (GameObject)Instantiate (targetPrefab);
+		instance.name = targetPrefab.name;
+		CopyTransformInfo (transform, instance.transform, usePrefabName, ignoreLocalScale);
+		DestroyImmediate (gameObject);
+	}
+
 	static void CopyTransformInfo(Transform source,Transform target,bool usePrefabName,bool ignoreLocalScale)
 	{
 		if (!usePrefabName) {

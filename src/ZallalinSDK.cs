@@ -540,6 +540,8 @@ public class ZallalinSDK : MonoBehaviour
     #endregion
     void InitBill()
     {
+        Unibiller.onPurchaseComplete += item => OnBuy();
+        Unibiller.onTransactionsRestored += onTransactionsRestoredEvent;
     }
     void InitGoogleAnalytics()
     {

@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +20,35 @@ public abstract class GameTest : IDisposable
         Host.EchoLog = false;
         Host.DataPath = dataPath;
         Host.Restart();
+        ResetStatics();
+    }
+
+    // A new launch is a new process: the game's and the plug-ins' static fields get back the values
+    // they had before the first test ran, and collections start empty.
+    static Dictionary<FieldInfo, object> initialStatics;
+
+    static void ResetStatics()
+    {
+        if (initialStatics == null)
+        {
+            initialStatics = new Dictionary<FieldInfo, object>();
+            foreach (Type type in typeof(Main).Assembly.GetTypes())
+            {
+                if (type.IsGenericTypeDefinition)
+                    continue;
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!field.IsLiteral && !field.IsInitOnly)
+                        initialStatics[field] = field.GetValue(null);
+            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> pair in initialStatics)
+        {
+            object value = pair.Value;
+            if (value is IList && !(value is Array) || value is IDictionary)
+                value = Activator.CreateInstance(value.GetType());
+            pair.Key.SetValue(null, value);
+        }
     }
 
     public void Dispose()

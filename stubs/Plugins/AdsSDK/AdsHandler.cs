@@ -14,7 +14,7 @@ public class AdsHandler : MonoBehaviour
     /// <summary>
     /// The priority in force at each interstitial request, in order.
     /// </summary>
-    public static readonly List<int> requests = new List<int>();
+    public static List<int> requests = new List<int>();
 
     void Awake()
     {
@@ -55,15 +55,26 @@ public static class vg_owninterstitial
     /// </summary>
     public static bool TestAdReady;
 
+    /// <summary>
+    /// Test-facing: the loaded house ad's image and store link.
+    /// </summary>
+    public static Sprite TestAdImage;
+    public static string TestAdLink;
+
     public static bool IsReady()
     {
         return TestAdReady;
     }
 
     /// <summary>
-    /// Hands over the loaded ad's image and link; the stand-in downloads none, so the caller's own stay.
+    /// Hands over the loaded ad's image and link; with none loaded, the caller's own stay.
     /// </summary>
     public static void GetPreLoadInfo(ref Sprite image, ref string gameLink)
     {
+        if (IsReady())
+        {
+            image = TestAdImage;
+            gameLink = TestAdLink;
+        }
     }
 }

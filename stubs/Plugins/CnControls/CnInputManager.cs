@@ -6,7 +6,7 @@ namespace CnControls
 {
     public static class CnInputManager
     {
-        private static readonly Dictionary<string, float> virtualAxes = new Dictionary<string, float>();
+        private static Dictionary<string, float> virtualAxes = new Dictionary<string, float>();
 
         /// <summary>
         /// An on-screen control's value for the axis while it is not zero, else the engine's Input axis.

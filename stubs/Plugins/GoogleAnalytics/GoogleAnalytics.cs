@@ -27,7 +27,7 @@ public class GoogleAnalyticsV4 : MonoBehaviour
     /// <summary>
     /// Every event logged, in order.
     /// </summary>
-    public static readonly List<EventHit> hits = new List<EventHit>();
+    public static List<EventHit> hits = new List<EventHit>();
 
     void Awake()
     {

@@ -17,12 +17,12 @@ public static class MasterAudio
     /// <summary>
     /// The playlists the scene sets up (the host or a test adds them).
     /// </summary>
-    public static readonly List<Playlist> musicPlaylists = new List<Playlist>();
+    public static List<Playlist> musicPlaylists = new List<Playlist>();
 
     /// <summary>
     /// Every sound played, in order.
     /// </summary>
-    public static readonly List<string> playedSounds = new List<string>();
+    public static List<string> playedSounds = new List<string>();
 
     /// <summary>
     /// The playlist playing, or null while the music is stopped.

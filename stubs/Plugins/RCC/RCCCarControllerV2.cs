@@ -5,7 +5,8 @@ using UnityStandardAssets.CrossPlatformInput;
 /// <summary>
 /// While canControl is on, "Vertical" gives the rear wheels' motor torque (negative reverses) up to
 /// maxspeed, and "Horizontal" turns the front wheels up to steerAngle degrees. While it is off the
-/// wheels are let go of the motor and braked. speed is the Rigidbody's speed in km/h.
+/// wheels are let go of the motor and braked. speed is the Rigidbody's speed in km/h. While driven it
+/// shows its speed and gear (-1 in reverse) on the scene's RCCDashboardInputs.
 /// </summary>
 [RequireComponent(typeof(Rigidbody))]
 public class RCCCarControllerV2 : MonoBehaviour
@@ -25,10 +26,16 @@ public class RCCCarControllerV2 : MonoBehaviour
     public float speed;
 
     private Rigidbody rigid;
+    private RCCDashboardInputs dashboard;
 
     void Awake()
     {
         rigid = GetComponent<Rigidbody>();
+    }
+
+    void Start()
+    {
+        dashboard = FindObjectOfType<RCCDashboardInputs>();
     }
 
     void FixedUpdate()
@@ -48,6 +55,11 @@ public class RCCCarControllerV2 : MonoBehaviour
             brake = 0f;
         }
         float torque = speed < maxspeed ? EngineTorque * throttle : 0f;
+        if (canControl && dashboard != null)
+        {
+            dashboard.KMH = speed;
+            dashboard.Gear = throttle < 0f ? -1f : 0f;
+        }
 
         SetWheel(FrontLeftWheelCollider, 0f, brake, steerAngle * steer);
         SetWheel(FrontRightWheelCollider, 0f, brake, steerAngle * steer);

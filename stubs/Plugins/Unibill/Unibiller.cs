@@ -37,8 +37,8 @@ public static class Unibiller
     /// </summary>
     public static event Action<bool> onTransactionsRestored;
 
-    private static readonly List<PurchasableItem> items = new List<PurchasableItem>();
-    private static readonly Dictionary<string, int> purchaseCounts = new Dictionary<string, int>();
+    private static List<PurchasableItem> items = new List<PurchasableItem>();
+    private static Dictionary<string, int> purchaseCounts = new Dictionary<string, int>();
 
     public static bool Initialised { get; private set; }
 

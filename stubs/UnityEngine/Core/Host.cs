@@ -13,6 +13,7 @@ namespace UnityEngine
         public const float FrameTime = 1f / 30f;
 
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         internal static readonly List<string> log = new List<string>();
         internal static readonly List<Exception> exceptions = new List<Exception>();
         internal static readonly List<string> openedUrls = new List<string>();
@@ -38,6 +39,9 @@ namespace UnityEngine
         /// <summary>Addresses the game opened with Application.OpenURL.</summary>
         public static IList<string> OpenedUrls { get { return openedUrls; } }
 
+        /// <summary>The texts the scripts' OnGUI drew in the last frame.</summary>
+        public static IList<string> GuiTexts { get { return GUI.drawn; } }
+
         /// <summary>True once the game called Application.Quit.</summary>
         public static bool QuitRequested { get { return quit; } }
 
@@ -58,9 +62,11 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             prefabs.Clear();
+            assets.Clear();
             log.Clear();
             exceptions.Clear();
             openedUrls.Clear();
+            GUI.drawn.Clear();
             quit = false;
             Application.loadedLevelName = null;
             PlayerPrefs.Forget();
@@ -103,6 +109,14 @@ namespace UnityEngine
             {
                 Runtime.creatingAsset = before;
             }
+        }
+
+        /// <summary>Registers an asset that is no GameObject (a texture, a material) for Resources.Load under
+        /// a path, as the project's Resources folders hold them.</summary>
+        public static void RegisterAsset(string path, Object asset)
+        {
+            asset.name = Path.GetFileName(path);
+            assets[path] = asset;
         }
 
         /// <summary>Runs one frame of dt seconds (real time; Time.timeScale scales it for the game).</summary>

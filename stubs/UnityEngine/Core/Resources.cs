@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Resources.Load of the game's text assets (src/Resources), of the
-// prefabs the host registers, and of blank placeholder art.
+// prefabs and other assets the host registers, and of blank placeholder art.
 using System;
 using System.IO;
 
@@ -21,6 +21,9 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type)
         {
+            Object asset;
+            if (Host.assets.TryGetValue(path, out asset))
+                return type.IsInstanceOfType(asset) ? asset : null;
             GameObject prefab;
             if (Host.prefabs.TryGetValue(path, out prefab) && !prefab.destroyed)
             {

@@ -431,6 +431,27 @@ namespace UnityEngine
                     Call(b, name);
         }
 
+        // The animation pass between Update and LateUpdate: the scripts beside an enabled Animator get
+        // OnAnimatorIK (here only its form without the layer argument).
+        static void AnimatorIK()
+        {
+            foreach (MonoBehaviour b in Running())
+            {
+                MethodInfo ik = FindMethod(b.GetType(), "OnAnimatorIK", 0);
+                Animator animator = b.GetComponent<Animator>();
+                if (ik == null || !b.started || animator == null || !animator.enabled)
+                    continue;
+                try
+                {
+                    ik.Invoke(b, null);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException);
+                }
+            }
+        }
+
         internal static void Step(float dt)
         {
             Time.Advance(dt);
@@ -463,7 +484,10 @@ namespace UnityEngine
                     op.isDone = true;
                 }
             }
+            AnimatorIK();
             CallAll("LateUpdate");
+            GUI.drawn.Clear();
+            CallAll("OnGUI");
             RunCoroutines(true);
             foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
                 if (d.Value <= Time.time)
@@ -524,12 +548,12 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name);
             map[source] = copy;
-            map[source.transform] = copy.transform;
             copy.tag = source.tag;
             copy.layer = source.layer;
             copy.activeSelfValue = source.activeSelfValue;
             if (source.transform is RectTransform)
                 copy.AddComponent<RectTransform>();
+            map[source.transform] = copy.transform;
             copy.transform.CopyFrom(source.transform);
             CopyFields(source.transform, copy.transform, source.transform.GetType(), map);
             foreach (Component c in source.components)
@@ -571,6 +595,11 @@ namespace UnityEngine
             object mapped;
             if (value is Object)
                 return map.TryGetValue(value, out mapped) ? mapped : value;
+            // A listener bound to an object of the copy is bound to its copy, as Unity remaps
+            // persistent listeners.
+            Delegate call = value as Delegate;
+            if (call != null && call.Target is Object && map.TryGetValue(call.Target, out mapped))
+                return Delegate.CreateDelegate(call.GetType(), mapped, call.Method);
             Type type = value.GetType();
             if (value is Array)
             {

@@ -1,5 +1,6 @@
 // Stand-in for Unity's animation module: the Animator records the state it was told to play and the IK
-// goals it was given; no clips are evaluated and state machine behaviours get no messages.
+// goals it was given; no clips are evaluated and state machine behaviours get no messages. Scripts beside
+// an enabled Animator get OnAnimatorIK each frame, as in Unity's IK pass.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,6 +23,9 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
+        internal string name;
+
+        public bool IsName(string name) { return this.name == name; }
     }
 
     public class AnimationClip : Object
@@ -61,6 +65,10 @@ namespace UnityEngine
             Play(stateName);
         }
 
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { name = stateName }; }
+
+        public float GetIKPositionWeight(AvatarIKGoal goal) { float value; return positionWeights.TryGetValue(goal, out value) ? value : 0f; }
+        public Vector3 GetIKPosition(AvatarIKGoal goal) { Vector3 value; return positions.TryGetValue(goal, out value) ? value : Vector3.zero; }
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { positionWeights[goal] = value; }
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) { rotationWeights[goal] = value; }
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { positions[goal] = goalPosition; }

@@ -1,5 +1,7 @@
 // Stand-in for Unity's Gizmos and immediate-mode GUI: there is no editor view or screen to draw on, so
-// drawing does nothing.
+// drawing does nothing; GUI keeps the texts of the frame's OnGUI pass for the host.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static class Gizmos
@@ -25,9 +27,13 @@ namespace UnityEngine
 
     public static class GUI
     {
+        // The texts drawn in this frame's OnGUI pass, for the host (Host.GuiTexts).
+        internal static readonly List<string> drawn = new List<string>();
+
         // Nobody can type into it, so the text comes back unchanged.
         public static string TextArea(Rect position, string text)
         {
+            drawn.Add(text);
             return text;
         }
     }

@@ -16,6 +16,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable, IPointerClickHandler
     {
+        [System.Serializable]
         public class ButtonClickedEvent : UnityEvent
         {
         }
@@ -32,6 +33,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable, IPointerClickHandler
     {
+        [System.Serializable]
         public class ToggleEvent : UnityEvent<bool>
         {
         }

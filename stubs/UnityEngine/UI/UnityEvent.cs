@@ -7,6 +7,8 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
+    // Serializable, so an Instantiate copy gets its own listener list.
+    [System.Serializable]
     public class UnityEvent
     {
         private readonly List<UnityAction> m_Calls = new List<UnityAction>();
@@ -36,6 +38,7 @@ namespace UnityEngine.Events
         }
     }
 
+    [System.Serializable]
     public class UnityEvent<T0>
     {
         private readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
