@@ -6,19 +6,11 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-/// <summary>A fresh launch also starts the billing and ad plug-ins afresh (their state is static).</summary>
+/// <summary>A fresh launch also starts the engine's ad service afresh.</summary>
 public abstract class GarageTest : GameTest
 {
     protected GarageTest()
     {
-        foreach (FieldInfo f in typeof(Unibiller).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
-        {
-            object value = f.GetValue(null);
-            if (value is IDictionary) ((IDictionary)value).Clear();
-            else if (value is IList) ((IList)value).Clear();
-            else if (!f.IsInitOnly) f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : null);
-        }
-        Unibiller.TestPayNextPurchase = false;
         Advertisement.TestAdReady = false;
         Advertisement.shownZones.Clear();
     }

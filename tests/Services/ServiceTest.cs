@@ -5,35 +5,14 @@ using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-/// <summary>A fresh launch for the service tests: the game's and the plug-ins' static state is as a new
-/// process has it (the player objects of the last test are gone, their statics are not), and the
-/// stand-ins' records are empty. Builders for the objects these scenes share.</summary>
+/// <summary>A fresh launch for the service tests: the engine's ad service and the SDK singletons start
+/// afresh. Builders for the objects these scenes share.</summary>
 public abstract class ServiceTest : GameTest
 {
     protected ServiceTest()
     {
-        SetStatic(typeof(ZallalinSDK), "isBannerWantShowNow", false);
-        SetStatic(typeof(ZallalinAdMobBanner), "hasInitAdmob", false);
-        SetStatic(typeof(ZallalinAdMobBanner), "bannerAdReadyFlag", false);
-        SetStatic(typeof(NativeGCMListener), "_instanceFound", false);
-        SetStatic(typeof(NativeNotificationListener), "_instanceFound", false);
-        KeepGAv3Single.count = KeepGoogleAnalyticsSingle.count = ZallalinDemoScene.count = 0;
-
-        AdmobAd.Instance().calls.Clear();
-        AdmobAd.TestAdReady = false;
-        AdmobAdAgent.OnReceiveAd = null;
-        AdmobAdAgent.OnFailedToReceiveAd = null;
-        AdsHandler.requests.Clear();
-        GoogleAnalyticsV4.hits.Clear();
         Advertisement.TestAdReady = false;
         Advertisement.shownZones.Clear();
-        vg_owninterstitial.TestAdReady = false;
-        vg_interstitial.houseadslink = vg_interstitial.GBundleId = vg_interstitial.GAndroidPushNotId = string.Empty;
-        NativeGCM.Instance().Init(null, false, null);
-        NativeGCM.Instance().deviceRegistrationRequested = false;
-        NativeGCMAgent.OnDeviceRegistered = null;
-        NativeGCMAgent.OnNotificationReceived = null;
-        NativeNotificationAgent.OnNotificationClicked = null;
         foreach (WelbeVel.MoreGames.MoreGamesManager more in new WelbeVel.MoreGames.MoreGamesManager[] {
             WelbeVel.Common.Singleton<WelbeVel.MoreGames.MoreGamesManager>.GetInstance(),
             ZenmerexGames.Common.Singleton<ZenmerexGames.MoreGames.MoreGamesManager>.GetInstance() })
@@ -49,11 +28,6 @@ public abstract class ServiceTest : GameTest
             rate.promptShown = false;
             rate.gamePageOpenCount = 0;
         }
-    }
-
-    protected static void SetStatic(Type type, string field, object value)
-    {
-        type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
     }
 
     /// <summary>Sets a serialized private field, as the scene file does.</summary>
