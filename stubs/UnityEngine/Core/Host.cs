@@ -140,17 +140,15 @@ namespace UnityEngine
             return condition();
         }
 
-        /// <summary>A key goes down for the next frame (GetKeyDown) and stays held until KeyUp.</summary>
+        /// <summary>A key goes down for the next frame (GetKeyDown).</summary>
         public static void KeyDown(KeyCode key)
         {
             Input.down.Add(key);
-            Input.held.Add(key);
         }
 
         public static void KeyUp(KeyCode key)
         {
             Input.up.Add(key);
-            Input.held.Remove(key);
         }
 
         public static void SetAxis(string axisName, float value)

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
@@ -23,11 +22,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key)
         {
             return up.Contains(key);
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return held.Contains(key);
         }
 
         public static float GetAxis(string axisName)
@@ -62,7 +56,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             EndFrame();
-            held.Clear();
             axes.Clear();
             buttons.Clear();
             mousePosition = Vector3.zero;

@@ -66,8 +66,6 @@ namespace UnityEngine.EventSystems
 
         public Vector2 delta { get; set; }
 
-        public Vector2 pressPosition { get; set; }
-
         public bool dragging { get; set; }
     }
 
