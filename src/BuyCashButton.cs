@@ -11,13 +11,13 @@ public class BuyCashButton : ZallalinComponent
     public float price;
     public Image icon;
     public int AddCoin;
-    //限时赠送的金币，为0时不显示
+    // Limited-time bonus coins; hidden when 0.
     public int tempAddCoin;
 
     public Text priceText;
     public Text coinText;
     public Text tempCoinText;
-    //火热标识
+    // The "hot" mark.
     public GameObject hotMark;
 
     /// <summary>

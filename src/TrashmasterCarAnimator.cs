@@ -3,7 +3,6 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// 环卫车运行动画
 /// Runs the truck's part of the trash jobs: starts the container's collect and unload action
 /// chains, moves the whole truck forward and backward inside them, takes the player's control and
 /// the action camera view while they run, and reports the results to the game rule.
@@ -13,24 +12,24 @@ public class TrashmasterCarAnimator : MonoBehaviour
     public CarParkGameRule gameRule;
 
     /// <summary>
-    /// 车厢控制 (the container mounted on this truck)
+    /// The container mounted on this truck.
     /// </summary>
     public TrashmasterBehaviourControl trashmaster;
 
     /// <summary>
-    /// 当前停靠的卸货台
+    /// The unloading stage the truck stands at.
     /// </summary>
     public Transform currentStopStageTransform;
 
     /// <summary>
-    /// 夹子框架 and its local position on each car, by car index
+    /// The clamp frame and its local position on each car, by car index.
     /// </summary>
     public Transform clampFrame;
     public Vector3[] clampFrameLocalPositions;
 
     void Start()
     {
-        // 环卫车准备好了
+        // The truck is ready.
         NotificationCenter.DefaultCenter.PostNotification(this, "CheckFirstLevelAnimation");
     }
 
@@ -56,7 +55,7 @@ public class TrashmasterCarAnimator : MonoBehaviour
         }
     }
 
-    //收集垃圾
+    // Collects the trash.
     public void CollectionTrash()
     {
         if (IsBusy())
@@ -76,7 +75,7 @@ public class TrashmasterCarAnimator : MonoBehaviour
         CheckMissionComplete();
     }
 
-    //在卸货台清理垃圾
+    // Clears the trash at the unloading stage.
     public void ClearTrash()
     {
         if (IsBusy())
@@ -99,13 +98,13 @@ public class TrashmasterCarAnimator : MonoBehaviour
         CheckMissionComplete();
     }
 
-    //车向前
+    // The truck moves forward.
     public void CarForward(Action callBack)
     {
         MoveCar(trashmaster.carMoveOffset, callBack);
     }
 
-    //车向后
+    // The truck moves backward.
     public void CarBackward(Action callBack)
     {
         MoveCar(-trashmaster.carMoveOffset, callBack);
@@ -159,7 +158,7 @@ public class TrashmasterCarAnimator : MonoBehaviour
         }
     }
 
-    // 整车 (the truck root with the car controller)
+    // The truck root with the car controller.
     private Transform CarTransform
     {
         get

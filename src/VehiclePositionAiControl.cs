@@ -14,9 +14,9 @@ public class VehiclePositionAiControl : MonoBehaviour
     [Serializable]
     public class PointCondition
     {
-        // 移动速度 (米/秒)
+        // Moving speed in metres per second.
         public float moveSpeed = 3f;
-        // 到达距离
+        // Distance that counts as arrived.
         public float arriveDistance = 0.1f;
     }
 
