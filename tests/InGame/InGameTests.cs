@@ -255,6 +255,22 @@ public class InGameTests : GameTest
     }
 
     [Fact]
+    public void AFullTruckAtATrashcanOnLevel3GetsTheUnloadTip()
+    {
+        InGameScene scene = StartLevel(3, canWeight: 20);
+        Collect(scene, scene.Level.showedTrashcanInfo[0]);
+        Collect(scene, scene.Level.showedTrashcanInfo.First(can => !can.targetTranscan.HasClear));
+        Host.Step();
+        Assert.Equal(40, Load(scene));
+
+        DriveTo(scene, scene.Level.showedTrashcanInfo.First(can => !can.targetTranscan.HasClear));
+        Host.Run(1);
+
+        Assert.Equal(40, Load(scene));
+        Assert.NotNull(GameObject.Find("TipLevel3_2(Clone)"));
+    }
+
+    [Fact]
     public void TheClearButtonHidesWhenTheTruckComesBackCrookedIntoTheBay()
     {
         InGameScene scene = InGameScene.Build(2, factory: true);
