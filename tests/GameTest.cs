@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 // The engine stand-in is one player per process, so the tests run one at a time.
@@ -49,6 +50,12 @@ public abstract class GameTest : IDisposable
                 value = Activator.CreateInstance(value.GetType());
             pair.Key.SetValue(null, value);
         }
+    }
+
+    /// <summary>A click on a UI object, as the event system delivers it.</summary>
+    protected static void Click(Component target)
+    {
+        ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
     }
 
     public void Dispose()

@@ -36,11 +36,6 @@ public class InGameControlsTests : GameTest
         return button;
     }
 
-    static void Click(Button button)
-    {
-        ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-    }
-
     static SmoothFollowData Preset(string name, float distance, float height)
     {
         return new SmoothFollowData { name = name, distance = distance, height = height, heightDamping = 100, rotationDamping = 100 };

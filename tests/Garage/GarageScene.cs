@@ -15,11 +15,6 @@ public abstract class GarageTest : GameTest
         Advertisement.shownZones.Clear();
     }
 
-    protected static void Click(Component target)
-    {
-        ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-    }
-
     protected static int Money
     {
         get { return Main.Sington().GetUserData().money; }

@@ -30,11 +30,6 @@ public class InGameTests : GameTest
         Assert.True(Host.RunUntil(() => can.targetTranscan.HasClear && !scene.Trashmaster.inCollectingTrashState, 10));
     }
 
-    static void Click(Button button)
-    {
-        ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-    }
-
     static float Load(InGameScene scene)
     {
         return scene.Mission.trashmasterCurrentTrashWeightValue;
