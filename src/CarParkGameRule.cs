@@ -1031,6 +1031,7 @@ public class CarParkGameRule : MonoBehaviour
     {
         if (Main.Sington().GetUserData().nowlevel > 3 && !this.isFreeMod)
         {
+            DOVirtual.DelayedCall(timeToclearTrashStrDelay, () => trashmasterCapacityTips.ShowTip(timeToClearTrashStr));
         }
     }
 
@@ -1059,6 +1060,7 @@ public class CarParkGameRule : MonoBehaviour
             }
             else if (Main.Sington().GetUserData().nowlevel > 3 && !this.isFreeMod)
             {
+                trashmasterCapacityTips.ShowTip(notEnoughSpaceToColloceNextTrashcanStr);
             }
 
         }
@@ -1077,6 +1079,7 @@ public class CarParkGameRule : MonoBehaviour
         {
             if (Main.Sington().GetUserData().nowlevel > 3 && !this.isFreeMod)
             {
+                trashmasterCapacityTips.ShowTip(emptyTrashmasterCurrentTrashWeight);
             }
 
         }

@@ -175,6 +175,11 @@ public class ParkArea : MonoBehaviour
                     // progress is recomputed below, so the bar shows last frame's value.
                     bar.SetBar(progress);
                 }
+                else if (!hasShowWarning)
+                {
+                    hasShowWarning = true;
+                    NotificationCenter.DefaultCenter.PostNotification(this, "TrashmasterEmptyWarning");
+                }
             }
             else
             {

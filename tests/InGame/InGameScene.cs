@@ -119,6 +119,12 @@ public class InGameScene
         Mission.missionImageSlot = Slot("MissionBar", Mission.transform);
         Mission.trashMasterImageSlot = Slot("TruckBar", Mission.transform);
         Rule.levelMissionInfo = Mission;
+        MenuTipInfo tips = Rule.trashmasterCapacityTips = Child("CapacityTips", canvas).AddComponent<MenuTipInfo>();
+        tips.infoTextMesh = NewText("Text", tips.transform);
+        tips.infoTween = tips.gameObject.AddComponent<UITween>();
+        Rule.emptyTrashmasterCurrentTrashWeightList.Add("The truck is empty");
+        Rule.timeToClearTrashStrList.Add("Time to unload");
+        Rule.notEnoughSpaceToColloceNextTrashcanStrList.Add("Not enough space");
 
         GameObject black = Child("BlackScreen", canvas);
         black.AddComponent<Image>();

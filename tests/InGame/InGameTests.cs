@@ -266,6 +266,32 @@ public class InGameTests : GameTest
     }
 
     [Fact]
+    public void PastTheTutorialLevelsTheCapacityTipTellsOfAnEmptyAFullAndAnOverfullTruck()
+    {
+        InGameScene scene = StartLevel(5, factory: true, canWeight: 20);
+        Text tip = scene.Rule.trashmasterCapacityTips.infoTextMesh;
+        ParkArea area = Object.FindObjectsOfType<ParkArea>().Single();
+        Collider cube = scene.Truck.Find("ParkCube").GetComponent<Collider>();
+
+        scene.Truck.position = area.transform.position;
+        Host.Message(area.center.gameObject, "OnTriggerEnter", cube);
+        Host.Step();
+        Assert.Equal("The truck is empty", tip.text);
+        Host.Message(area.center.gameObject, "OnTriggerExit", cube);
+
+        Collect(scene, scene.Level.showedTrashcanInfo[0]);
+        Collect(scene, scene.Level.showedTrashcanInfo.First(can => !can.targetTranscan.HasClear));
+        Assert.True(Host.RunUntil(() => tip.text == "Time to unload", 2));
+
+        DriveTo(scene, scene.Level.showedTrashcanInfo.First(can => !can.targetTranscan.HasClear));
+        Host.Step();
+
+        Assert.Equal("Not enough space", tip.text);
+        Assert.Equal(40, Load(scene));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void TheClearButtonHidesWhenTheTruckComesBackCrookedIntoTheBay()
     {
         InGameScene scene = InGameScene.Build(2, factory: true);
