@@ -62,7 +62,7 @@ public class SelectorTransformCondition : SelectorCondition {
     {
         for(int i = 0; i < targetSelector.results.Count; i++)
         {
-            if(!CompareFloat(targetSelector.results[i].transform.rotation.eulerAngles.x, targetValue, flag))
+            if(!CompareFloat(targetSelector.results[i].transform.localRotation.eulerAngles.x, targetValue, flag))
             {
                 targetSelector.results.RemoveAt(i);
                 i--;
@@ -75,7 +75,7 @@ public class SelectorTransformCondition : SelectorCondition {
     {
         for(int i = 0; i < targetSelector.results.Count; i++)
         {
-            if(!CompareFloat(targetSelector.results[i].transform.rotation.eulerAngles.y, targetValue, flag))
+            if(!CompareFloat(targetSelector.results[i].transform.localRotation.eulerAngles.y, targetValue, flag))
             {
                 targetSelector.results.RemoveAt(i);
                 i--;
@@ -88,7 +88,7 @@ public class SelectorTransformCondition : SelectorCondition {
     {
         for(int i = 0; i < targetSelector.results.Count; i++)
         {
-            if(!CompareFloat(targetSelector.results[i].transform.rotation.eulerAngles.z, targetValue, flag))
+            if(!CompareFloat(targetSelector.results[i].transform.localRotation.eulerAngles.z, targetValue, flag))
             {
                 targetSelector.results.RemoveAt(i);
                 i--;

@@ -97,8 +97,12 @@ public class SelectorTests : GameTest
             street = new GameObject("Street");
             Part<Transform>(street.transform, "Lamp_A").gameObject.layer = 4;
             Part<Transform>(street.transform, "Lamp_B_broken").tag = "EditorOnly";
-            Part<Transform>(street.transform, "Tree").localPosition = new Vector3(8, 0, 0);
-            Part<Transform>(Part<Transform>(street.transform, "Park"), "Lamp_C").localPosition = new Vector3(9, 0, 0);
+            Transform tree = Part<Transform>(street.transform, "Tree");
+            tree.localPosition = new Vector3(8, 0, 0);
+            tree.localRotation = Quaternion.Euler(0, 45, 0);
+            Transform park = Part<Transform>(street.transform, "Park");
+            Part<Transform>(park, "Lamp_C").localPosition = new Vector3(9, 0, 0);
+            park.localRotation = Quaternion.Euler(0, 90, 0);
         });
         GameObject tools = new GameObject("Tools");
         SelectorNameCondition byName = tools.AddComponent<SelectorNameCondition>();
@@ -131,5 +135,11 @@ public class SelectorTests : GameTest
         byPlace.flag = 1;
         EditorMenu.Run(byPlace, "CullTranformLocalPositionX");
         Assert.Equal(new[] { "Tree", "Lamp_C" }, Names(selector.results));
+
+        // Lamp_C is unturned under its turned parent; the turned Tree goes.
+        byPlace.targetValue = 0;
+        byPlace.flag = 0;
+        EditorMenu.Run(byPlace, "CullTranformLocalRotationY");
+        Assert.Equal(new[] { "Lamp_C" }, Names(selector.results));
     }
 }

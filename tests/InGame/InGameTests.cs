@@ -212,7 +212,7 @@ public class InGameTests : GameTest
     {
         Main main = Main.Sington();
         main.GetNowLevelData(1).nowStars = 1;
-        main.GetNowLevelData(40).nowStars = 28;
+        main.GetNowLevelData(40).nowStars = 19;
         InGameScene scene = StartLevel(1, canWeight: 30);
         Collect(scene, scene.Level.showedTrashcanInfo[0]);
         Assert.True(scene.Rule.hasWin);
@@ -227,7 +227,7 @@ public class InGameTests : GameTest
         Assert.Equal(Vector3.zero, GameObject.Find("Star3").transform.localScale);
         Assert.Equal(5000 + 110 + 120, main.GetUserData().money);
         Assert.Equal("x1", scene.Ui.starInfo.text);
-        // 28 stars of level 40 and these 2 reach the 30 that unlock the endless mode.
+        // 19 stars of level 40 and these 2 reach the 21 that unlock the endless mode.
         Assert.Equal("ENDLESS MODE  has been unlocked !!!", scene.FreeHitText.text);
     }
 

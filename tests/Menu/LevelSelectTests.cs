@@ -20,7 +20,7 @@ public class LevelSelectTests : MenuTest
         Assert.Null(GameObject.Find("Level"));
         Assert.NotNull(GameObject.Find("Level_39"));
         Assert.Null(GameObject.Find("Level_40"));
-        Assert.Equal("5/30", GameObject.Find("NeedStars").GetComponent<Text>().text);
+        Assert.Equal("5/21", GameObject.Find("NeedStars").GetComponent<Text>().text);
         Assert.Equal(3 * 1280f, GameObject.Find("PageBg_3").GetComponent<RectTransform>().anchoredPosition.x);
         Assert.Equal(1280f, Icon(10).GetComponent<RectTransform>().anchoredPosition.x);
 

@@ -39,6 +39,8 @@ public class MenuTests : MenuTest
         Host.Run(0.5f);
         Click("CloseSetting");
         Assert.True(Host.RunUntil(() => Hidden("Setting"), 1));
+        Click("SettingButton");
+        Assert.True(Host.RunUntil(() => Shown("Setting"), 1));
     }
 
     [Fact]
@@ -48,9 +50,9 @@ public class MenuTests : MenuTest
         Cover cover = MenuScene.Cover();
         Host.Step();
         Assert.Equal("12", cover.NowStar[0].text);
-        Assert.Equal("/30", cover.DestStar[0].text);
-        Assert.Equal(0.4f, cover.starStateSlot[0].currentImage.fillAmount, 3);
-        Assert.Equal(0.4f, GameObject.Find("StarBar").GetComponent<Image>().fillAmount, 3);
+        Assert.Equal("/21", cover.DestStar[0].text);
+        Assert.Equal(12f / 21, cover.starStateSlot[0].currentImage.fillAmount, 3);
+        Assert.Equal(12f / 21, GameObject.Find("StarBar").GetComponent<Image>().fillAmount, 3);
         Assert.Equal("$3.99", cover.freeModeFriceText.text);
         Assert.True(Host.RunUntil(() => Shown("Cover") && Shown("Info1"), 1.5f));
         Assert.True(Hidden("StarFull"));
@@ -64,7 +66,7 @@ public class MenuTests : MenuTest
     [Fact]
     public void EndlessModeIsLockedBelowTheStarNumberAndEntersFreeModeThroughTheGarageAtIt()
     {
-        SetStars(29);
+        SetStars(20);
         Cover cover = MenuScene.Cover();
         Host.Step();
         Assert.True(cover.LockFreemodeImage.activeSelf);
@@ -74,7 +76,7 @@ public class MenuTests : MenuTest
         Click("CloseFreeModePanel");
         Assert.True(Host.RunUntil(() => Hidden("FreeModePanel"), 1));
 
-        SetStars(30);
+        SetStars(21);
         cover = MenuScene.Cover();
         Host.Step();
         Assert.False(cover.LockFreemodeImage.activeSelf);
