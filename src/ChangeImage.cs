@@ -86,6 +86,14 @@ public class ChangeImage : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        if (TypeName != string.Empty)
+        {
+            allChangeImage[TypeName].Remove(this);
+        }
+    }
+
     void Start()
     {
         //获得ui组件。若为空，就新建一个

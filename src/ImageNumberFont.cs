@@ -98,14 +98,14 @@ public class ImageNumberFont : MonoBehaviour
 
 
             // Hides leading '0' slots by character index but always keeps the last one, so "007"
-            // shows only 7 and "0" still shows 0. This indexes slots from the left.
+            // shows only 7 and "0" still shows 0. A right-aligned fill shifts the index to its slots.
             if (trimHead)
             {
                 for (int i = 0; i < _text.Length; i++)
                 {
                     if (_text[i] == '0' && i != _text.Length - 1)
                     {
-                        elements[i].SetActive(false);
+                        elements[fillinfoFromRight ? i + elementImages.Length - elementImageTargetSprites.Count : i].SetActive(false);
                     }
                     else { break; }
 

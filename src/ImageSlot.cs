@@ -101,23 +101,23 @@ public class ImageSlot : MonoBehaviour
 
 
     /// <summary>
-    /// maxSlot must be nonzero, since the fills divide by it. FreshInfo(0) runs before maxSlot and
-    /// targetSlot are assigned, so its text and percent use the previous values.
+    /// maxSlot must be nonzero, since the fills divide by it. FreshInfo(0) runs after maxSlot and
+    /// targetSlot are assigned, so its text and percent use the new values.
     /// </summary>
     public void Init(float max, float target)
     {
         currentSlot = 0;
-        FreshInfo(0);
         maxSlot = max;
         targetSlot = target;
+        FreshInfo(0);
         if (targetImage != null)
         {
             targetImage.fillAmount = targetSlot / maxSlot;
         }
-        // Until the next FreshInfo, the current pole sits at the target position.
-        if (currentPoleImage != null)
+        // The target pole sits at the target position.
+        if (targetPoleImage != null)
         {
-            currentPoleImage.rectTransform.localPosition = Vector3.Lerp(targetPoleStartLocalPosition, targetPoleEndLocalPosition, targetSlot / maxSlot);
+            targetPoleImage.rectTransform.localPosition = Vector3.Lerp(targetPoleStartLocalPosition, targetPoleEndLocalPosition, targetSlot / maxSlot);
         }
     }
 

@@ -79,6 +79,7 @@ public class LevelIcon : MonoBehaviour
                 if (darkStar != null)
                 {
                     stars[i].sprite = darkStar;
+                    stars[i].enabled = true;
                 }
                 else
                 {

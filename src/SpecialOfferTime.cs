@@ -4,8 +4,8 @@ using System;
 
 /// <summary>
 /// Alternates a hidden wait of waitTime seconds with a visible offer of showTime seconds (3600 and
-/// 1800 by default). Times are seconds counted as DayOfYear*86400 plus the seconds of the day. They
-/// are kept in PlayerPrefs, so the cycle continues across launches.
+/// 1800 by default). Times are local seconds counted from DateTime.MinValue, so they run on across
+/// the new year. They are kept in PlayerPrefs, so the cycle continues across launches.
 /// </summary>
 public class SpecialOfferTime : MonoBehaviour {
 
@@ -28,8 +28,8 @@ public class SpecialOfferTime : MonoBehaviour {
         {
             PlayerPrefs.SetInt("fristStart_SpecialOffer",1);
             PlayerPrefs.SetInt(SpecialOfferShowFlag, 0);
-            PlayerPrefs.SetString(lastRemainTime, (DateTime.Now.DayOfYear * 24 * 60 * 60 + DateTime.Now.TimeOfDay.TotalSeconds + waitTime).ToString());
-            PlayerPrefs.SetString(futureTime_30min,(DateTime.Now.DayOfYear * 24 * 60 * 60 + DateTime.Now.TimeOfDay.TotalSeconds + showTime).ToString());
+            PlayerPrefs.SetString(lastRemainTime, ((DateTime.Now - DateTime.MinValue).TotalSeconds + waitTime).ToString());
+            PlayerPrefs.SetString(futureTime_30min,((DateTime.Now - DateTime.MinValue).TotalSeconds + showTime).ToString());
         }
         _lastRemainTime = double.Parse(PlayerPrefs.GetString(lastRemainTime));
     }
@@ -40,7 +40,7 @@ public class SpecialOfferTime : MonoBehaviour {
         if (CanUpdateTime())
         {
             hideSpecialOffer();
-            float _remainTime = (float)(_lastRemainTime - (DateTime.Now.DayOfYear * 24 * 60 * 60 + DateTime.Now.TimeOfDay.TotalSeconds));
+            float _remainTime = (float)(_lastRemainTime - (DateTime.Now - DateTime.MinValue).TotalSeconds);
             if(remainShowTime != null)
                 SetTime(remainShowTime, _remainTime);
 
@@ -49,16 +49,16 @@ public class SpecialOfferTime : MonoBehaviour {
             if (_remainTime <= 0)
             {
                 PlayerPrefs.SetInt(SpecialOfferShowFlag, 1);
-                PlayerPrefs.SetString(lastRemainTime, (DateTime.Now.DayOfYear * 24 * 60 * 60 + DateTime.Now.TimeOfDay.TotalSeconds + showTime + waitTime).ToString());
+                PlayerPrefs.SetString(lastRemainTime, ((DateTime.Now - DateTime.MinValue).TotalSeconds + showTime + waitTime).ToString());
                 _lastRemainTime = double.Parse(PlayerPrefs.GetString(lastRemainTime));
-                PlayerPrefs.SetString(futureTime_30min, (DateTime.Now.DayOfYear * 24 * 60 * 60 + DateTime.Now.TimeOfDay.TotalSeconds + showTime).ToString());
+                PlayerPrefs.SetString(futureTime_30min, ((DateTime.Now - DateTime.MinValue).TotalSeconds + showTime).ToString());
             }
 
         }
         else
         {
             showSpecialOffer();
-            float _futureTime_30min = (float)(double.Parse(PlayerPrefs.GetString(futureTime_30min)) - (DateTime.Now.DayOfYear * 24 * 60 * 60 + DateTime.Now.TimeOfDay.TotalSeconds));
+            float _futureTime_30min = (float)(double.Parse(PlayerPrefs.GetString(futureTime_30min)) - (DateTime.Now - DateTime.MinValue).TotalSeconds);
             SetTime(remainTime, _futureTime_30min);
             SetTime(remainTime2, _futureTime_30min);
             // _lastRemainTime already covers the next wait, so about waitTime remains when the

@@ -145,6 +145,9 @@ public static class GarageScene
     {
         ImageSlot slot = Ui<ImageSlot>(name);
         slot.text = Ui<Text>("Text", slot.transform);
+        slot.currentPoleImage = Ui<Image>("CurrentPole", slot.transform);
+        slot.targetPoleImage = Ui<Image>("TargetPole", slot.transform);
+        slot.targetPoleEndLocalPosition = new Vector3(100, 0, 0);
         return slot;
     }
 

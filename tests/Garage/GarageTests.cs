@@ -51,6 +51,21 @@ public class GarageTests : GarageTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact]
+    public void TheStatBarsShowTheTrucksValuesAndTheirTargetPoles()
+    {
+        Garage garage = GarageScene.Build();
+        ImageSlot speed = garage.speedImageSlot;
+        Assert.Equal("0/70t", speed.text.text);
+        Assert.Equal(0f, speed.currentPercent);
+        Assert.Equal(35f, speed.targetPoleImage.rectTransform.localPosition.x, 3);
+        Assert.Equal(0f, speed.currentPoleImage.rectTransform.localPosition.x);
+
+        Click(garage.rightButton.GetComponent<Button>());
+        Assert.Equal("0/80t", speed.text.text);
+        Assert.Equal(40f, speed.targetPoleImage.rectTransform.localPosition.x, 3);
+    }
+
     [Theory]
     [InlineData(0, "LevelSelect")]
     [InlineData(1, "Loading")]

@@ -214,6 +214,25 @@ public class PurchaseTests : GarageTest
     }
 
     [Fact]
+    public void AWaitSavedOnTheLastDayOfLastYearIsOverInTheNewYear()
+    {
+        System.TimeSpan lastYear = new System.DateTime(System.DateTime.Now.Year - 1, 12, 31, 12, 0, 0) - System.DateTime.MinValue;
+        PlayerPrefs.SetInt("fristStart_SpecialOffer", 1);
+        PlayerPrefs.SetString("lastRemainTime", (lastYear.TotalSeconds + 3600).ToString());
+        SpecialOfferTime offer = null;
+        Host.Build(() =>
+        {
+            GarageScene.Tween("SpecialPanel");
+            offer = new GameObject("SpecialOfferBadge").AddComponent<SpecialOfferTime>();
+            offer.remainTime = GarageScene.Ui<Text>("Remain");
+            offer.remainTime2 = GarageScene.Ui<Text>("Remain2");
+        });
+        Host.Step(0.1f);
+        Host.Step(0.1f);
+        Assert.Equal(Vector3.one, offer.transform.localScale);
+    }
+
+    [Fact]
     public void WithNoAdTheVideoButtonsHideOrSaySo()
     {
         Garage garage = GarageScene.Build();

@@ -54,6 +54,17 @@ public class LevelSelectTests : MenuTest
     }
 
     [Fact]
+    public void ARightAlignedNumberHidesItsLeadingZeros()
+    {
+        ImageNumberFont font = null;
+        Host.Build(() => font = MenuScene.NumberFont(null, 3));
+        font.SetText("07");
+        Assert.False(font.elements[0].activeSelf);
+        Assert.False(font.elements[1].activeSelf);
+        Assert.True(font.elements[2].activeSelf);
+    }
+
+    [Fact]
     public void ALevelClickLoadsItAndBackAndTheEndlessButtonWork()
     {
         MenuScene.LevelSelect();

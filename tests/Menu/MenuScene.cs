@@ -201,15 +201,15 @@ public static class MenuScene
         return coins;
     }
 
-    static ImageNumberFont NumberFont(Transform parent)
+    public static ImageNumberFont NumberFont(Transform parent, int slots = 2)
     {
         ImageNumberFont font = Ui<ImageNumberFont>("Number", parent);
         font.fontData = ScriptableObject.CreateInstance<ImageNumberFontData>();
         for (int i = 0; i < 10; i++)
             font.fontData.fontChars.Add(new ImageNumberFontChar { source = Sprite.Create(new Texture2D(8, 16), new Rect(0, 0, 8, 16), Vector2.zero) });
-        font.elements = new GameObject[2];
-        font.elementImages = new Image[2];
-        for (int i = 0; i < 2; i++)
+        font.elements = new GameObject[slots];
+        font.elementImages = new Image[slots];
+        for (int i = 0; i < slots; i++)
         {
             font.elements[i] = Ui<LayoutElement>("Element" + (i + 1), font.transform).gameObject;
             font.elementImages[i] = Ui<Image>("Digit", font.elements[i].transform);
