@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Events;
@@ -95,7 +96,7 @@ using DG.Tweening.Core;
         {
             itemList = targetList;
             itemPrefab.gameObject.SetActive(false);
-            if (itemButtons.Count != targetList.Count)
+            if (itemButtons.Count != targetList.Count || !itemButtons.Select(b => b != null ? b.name : null).SequenceEqual(targetList))
             {
                 for (int i = 0; i < itemButtons.Count; i++)
                 {

@@ -90,7 +90,8 @@ public class InterstitalHouseAdPanel : AnalyticsEvent
             if (showMoreGamesWhileNoReady)
             {
                 MoreGameButton.OpenMoreGames(showPublisherPage, analyticsKeyWord);
-
+                if (onCloseCallback != null)
+                    onCloseCallback();
                 return;
             }
         }

@@ -69,6 +69,7 @@ public class NativeGCMListener : MonoBehaviour
 	IEnumerator savecodenow(string code){
         WWW www = new WWW(vg_interstitial.houseadslink + "/androidpush.php?savedevicecode=" + code + "&bid=" + vg_interstitial.GBundleId + "&deviceid=" + UnityEngine.SystemInfo.deviceUniqueIdentifier);
         yield return www;
+        www.Dispose();
 	}
 
     void OnFailedToRegisterDevice(string err)

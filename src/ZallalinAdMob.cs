@@ -70,7 +70,8 @@ public class ZallalinAdMob : ZallalinComponent {
 
     void OnDestroy()
     {
-        AdmobAd.Instance().DestroyBannerAd();
+        if (isbanneron)
+            AdmobAd.Instance().DestroyBannerAd();
         isbanneron = false;
     }
 	

@@ -26,7 +26,7 @@ public class ZallalinDemoScene : MonoBehaviour
         {
             targetPosition = dot.transform.position;
         }
-        if(Application.loadedLevelName.Contains(gameScenName))
+        if(!string.IsNullOrEmpty(gameScenName) && Application.loadedLevelName.Contains(gameScenName))
         {
             ShowAd();
         }
@@ -38,8 +38,10 @@ public class ZallalinDemoScene : MonoBehaviour
     }
     public void LevelIndexChange()
     {
-        if (levelIndexInputField != null && int.TryParse(levelIndexInputField.text, out count))
+        int index;
+        if (levelIndexInputField != null && int.TryParse(levelIndexInputField.text, out index))
         {
+            count = index;
         }
     }
     public void TestNullAdsID()

@@ -79,9 +79,11 @@ public class houseadnew : ZallalinComponent {
         {
             GetComponent<Image>().sprite = null;
             Debug.LogError("house ad Error:" + www.error);
+            www.Dispose();
             yield break;
         }
         bannerurl = arr[1].ToString();
+        www.Dispose();
         www = new WWW(arr[2].ToString());
         bannerimg = new Texture2D(300, 250, TextureFormat.RGB24, false);
         yield return www;
@@ -93,6 +95,7 @@ public class houseadnew : ZallalinComponent {
             adsprite = Sprite.Create(www.texture, new Rect(0, 0, 300, 250), new Vector2(0.5f, 0.5f));
             GetComponent<Image>().sprite = adsprite;
             GetComponent<Image>().enabled = true;
+            www.Dispose();
             AnalyticsEvent.CheckLogEvent(sendAnalyticsEvnet, () => {
                 AnalyticsEvent.LogItemShowEvent("HouseAdBanner", analyticsKeyWord);
             });
@@ -101,6 +104,7 @@ public class houseadnew : ZallalinComponent {
         {
             GetComponent<Image>().sprite = null;
             Debug.LogError("house ad Error:" + www.error);
+            www.Dispose();
             yield break;
         }
     }
@@ -114,7 +118,9 @@ public class houseadnew : ZallalinComponent {
     {
         WWW _www = new WWW(bannerurl + "&givelink=1");
         yield return _www;
-        Application.OpenURL(_www.text);
+        if (string.IsNullOrEmpty(_www.error) && !string.IsNullOrEmpty(_www.text))
+            Application.OpenURL(_www.text);
+        _www.Dispose();
         yield break;
     }
 }

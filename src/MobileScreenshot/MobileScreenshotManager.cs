@@ -185,6 +185,7 @@ namespace MobileScreenshot
                 scrollViewCanvas.gameObject.SetActive(false);
                 screenshotAutoShow.gameObject.SetActive(false);
                 screenshotTargetSize = TextureUtility.GetFitScreenshotSize(screenshotTargetSize);
+                initFlag = true;
             }
         }
 
@@ -211,6 +212,7 @@ namespace MobileScreenshot
                 {
                     if (!screenshotFilePathList.Contains(dataList[i].path))
                     {
+                        dataList[i].Dispose();
                         dataList.RemoveAt(i);
                         i--;
                     }
@@ -291,7 +293,7 @@ namespace MobileScreenshot
             {
                 format = "." + format;
             }
-            shotFolder += string.Format("{0:D4}{1:D2}{2:D2}{3:D2}{4:D2}{5:D2}{6}", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second, format);
+            shotFolder += string.Format("{0:D4}{1:D2}{2:D2}{3:D2}{4:D2}{5:D2}{6:D3}{7}", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second, now.Millisecond, format);
             return shotFolder;
         }
 
@@ -301,7 +303,7 @@ namespace MobileScreenshot
             if (Application.platform == RuntimePlatform.Android)
             {
                 int androidIndex = prefix.IndexOf("Android");
-                prefix = prefix.Substring(0, androidIndex);
+                prefix = androidIndex != -1 ? prefix.Substring(0, androidIndex) : prefix + FolderSeparatedStr(prefix);
                 prefix += "Pictures" + FolderSeparatedStr(prefix) + "Screenshots";
             }
 
@@ -569,7 +571,7 @@ namespace MobileScreenshot
         public static Vector2 GetFitScreenSize(Vector2 initSize)
         {
             Vector2 size = new Vector2(Screen.width, Screen.height);
-            if (Screen.width > size.x)
+            if (Screen.width > initSize.x)
             {
                 size /= (Screen.width / initSize.x);
             }

@@ -269,7 +269,7 @@ namespace MobileScreenshot
                     {
                         for (int i = 0; i < dataList.Count; i++)
                         {
-                            if (!InPreLoadRange(i, targetIndex))
+                            if (!InPreLoadRange(i, RepeatIndex(targetIndex, dataList.Count)))
                             {
                                 dataList[i].Dispose();
                             }

@@ -111,6 +111,9 @@ public class AdsTests : ServiceTest
         Assert.True(ZenmerexGames.Common.Singleton<ZenmerexGames.MoreGames.MoreGamesManager>.GetInstance().shown);
         Assert.False(panel.itemRoot.activeSelf);
         Assert.Equal("Win Click OpenMoreGames  Button --> Publish Page ? False", GoogleAnalyticsV4.hits[0].category);
+        bool closed = false;
+        InterstitalHouseAdPanel.Show("Win", () => closed = true);
+        Assert.True(closed);
     }
 
     [Fact]

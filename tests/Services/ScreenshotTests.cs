@@ -187,6 +187,36 @@ public class ScreenshotTests : ServiceTest
     }
 
     [Fact]
+    public void WithoutAnAndroidFolderInTheDataPathTheShotsGoUnderTheDataFolder()
+    {
+        Host.DataPath = Path.GetDirectoryName(Path.GetDirectoryName(Path.GetDirectoryName(folder)));
+        BuildScene();
+
+        TakeShot();
+
+        Assert.Single(Shots());
+    }
+
+    [Fact]
+    public void FarPagesOverTheLoadLimitGiveBackTheirTextures()
+    {
+        Directory.CreateDirectory(folder);
+        for (int i = 1; i <= 6; i++)
+            File.WriteAllBytes(Path.Combine(folder, "2024010100000" + i + ".png"),
+                TextureUtility.CreateColorTexture(Color.red, new Vector2(16, 9)).EncodeToPNG());
+        BuildScene();
+        browser.preLoadDataLimit = 5;
+        Click(galleryButton);
+
+        for (int i = 0; i < 7; i++)
+            Click(left);
+        Host.Run(1.5f);
+
+        Assert.Equal("6 / 6", browser.pageIndexText.text);
+        Assert.True(browser.dataList[2].tex == null);
+    }
+
+    [Fact]
     public void ACameraShotIsWrittenAtOnceAndClearingDeletesEveryShot()
     {
         BuildScene();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -95,6 +96,13 @@ public class SdkDemoTests : ServiceTest
         Assert.Equal(new[] { "LoadBannerAd MEDIUM_RECTANGLE TOP_LEFT hide:False" }, AdmobAd.Instance().calls);
         screen.CloseBannerAd();
         Assert.Equal("DestroyBannerAd", AdmobAd.Instance().calls[1]);
+
+        List<string> reversed = screen.GetEnumStringList(typeof(AdmobAd.BannerAdType));
+        reversed.Reverse();
+        size.Init(reversed, "BANNER");
+        Assert.Equal(reversed, size.itemButtons.ConvertAll(b => b.transform.GetChild(0).GetComponent<Text>().text));
+        size.OnSelect(size.itemButtons[0]);
+        Assert.Equal(AdmobAd.BannerAdType.SMART_BANNER, screen.admobBannerLoader.bannerType);
     }
 
     [Fact]

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient();
 
@@ -79,6 +79,11 @@ namespace UnityEngine
         public void LoadImageIntoTexture(Texture2D tex)
         {
             tex.LoadImage(bytes);
+        }
+
+        // No native request is held here.
+        public void Dispose()
+        {
         }
     }
 }
