@@ -9,7 +9,7 @@ public class ColorSlot : MonoBehaviour {
 	public int h
 	{
 		get{ return _h;}
-		set{ SetColorValue(HSB2Color32(value,s,v),false,true); }
+		set{ _h = value; SetColorValue(HSB2Color32(value,s,v),false,true); }
 	}
 	public InputField hInputField;
 	public Vector3 hArrowBeginPositon;
@@ -33,7 +33,7 @@ public class ColorSlot : MonoBehaviour {
 	public InputField sInputField;
 	public void SetH(InputField targetInput)
 	{
-		h = GetIntValue(targetInput,h);
+		h = GetIntValue(targetInput,h,maxH);
 	}
 	[SerializeField]
 	int _v;
@@ -89,7 +89,7 @@ public class ColorSlot : MonoBehaviour {
 	}
 
 	public int maxRgb = 255;
-	public int GetIntValue(InputField targetInput,int defaultValue)
+	public int GetIntValue(InputField targetInput,int defaultValue,int maxValue = 255)
 	{
 		if (targetInput != null) {
 			int ivalue = defaultValue;
@@ -98,7 +98,7 @@ public class ColorSlot : MonoBehaviour {
 			} else if (int.TryParse (targetInput.text, out ivalue)) {
 				defaultValue = ivalue;
 			}
-			defaultValue = Mathf.Clamp (defaultValue, 0, maxRgb);
+			defaultValue = Mathf.Clamp (defaultValue, 0, maxValue);
 		}
 		return defaultValue;
 	}
@@ -142,7 +142,10 @@ public class ColorSlot : MonoBehaviour {
 			_b = _ColorValue.b;
 			//hsv
 			float[] hsb = rgb2hsb (r, g, b);
-			_h = (int)hsb [0];
+			//a grey has no hue of its own, so the chosen one stays
+			if (hsb [1] > 0) {
+				_h = (int)hsb [0];
+			}
 			_s = (int)(hsb [1] * 100);
 			_v = (int)(hsb [2] * 100);
 		}
@@ -191,7 +194,9 @@ public class ColorSlot : MonoBehaviour {
 	public void GetColorTexture()
 	{
 		int max = maxRgb;
-		colorTexture = new Texture2D (max + 1, max + 1);
+		if (colorTexture == null) {
+			colorTexture = new Texture2D (max + 1, max + 1);
+		}
 
 		for (int i = 0; i <= max; i++) {
 			for (int j = 0; j <= max; j++) {
@@ -203,7 +208,7 @@ public class ColorSlot : MonoBehaviour {
 		}
 
 		colorTexture.Apply ();
-		if (colorTextureImage != null) {
+		if (colorTextureImage != null && (colorTextureImage.sprite == null || colorTextureImage.sprite.texture != colorTexture)) {
 			colorTextureImage.sprite = Texture2DefaultSprite (colorTexture);
 		}
 	}
@@ -367,6 +372,7 @@ public class ColorSlot : MonoBehaviour {
 		screenShot.ReadPixels (rect, 0, 0);
 		screenShot.Apply ();
 		Color32 pixelColor = screenShot.GetPixel ((int)Input.mousePosition.x, (int)Input.mousePosition.y);
+		Destroy (screenShot);
 		if(callback != null)
 		{
 			callback (pixelColor);

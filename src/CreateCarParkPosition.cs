@@ -48,7 +48,7 @@ public class CreateCarParkPosition:MonoBehaviour {
             Debug.LogError("请先记录点!");
             return;
         }
-        for (int i = 0; i < SelectPos.Count; i++)
+        for (int i = 0; i < SelectPos.Count && i < temp.positionInfo.Count; i++)
         {
             if (SelectPos[i] == true)
             {

@@ -37,11 +37,11 @@ public class EasyPrefabExData : MonoBehaviour {
             }
             if (list[i].type == typeof(float).ToString())
             {
-                GetType().GetField(list[i].Name).SetValue(this, float.Parse(list[i].value));
+                GetType().GetField(list[i].Name).SetValue(this, float.Parse(list[i].value, System.Globalization.CultureInfo.InvariantCulture));
             }
             if (list[i].type == typeof(int).ToString())
             {
-                GetType().GetField(list[i].Name).SetValue(this, int.Parse(list[i].value));
+                GetType().GetField(list[i].Name).SetValue(this, int.Parse(list[i].value, System.Globalization.CultureInfo.InvariantCulture));
             }
             if (list[i].type == typeof(string).ToString())
             {
@@ -57,7 +57,7 @@ public class EasyPrefabExData : MonoBehaviour {
         // This is the runtime full name, e.g. "System.Int32", which is also what
         // typeof(int).ToString() yields, so SetExData can match it.
         value.type = addValue.GetType().FullName;
-        value.value = addValue.ToString();
+        value.value = System.Convert.ToString(addValue, System.Globalization.CultureInfo.InvariantCulture);
         dataList.Add(value);
     }
 }

@@ -15,7 +15,7 @@ public class SelectorImageCondition : SelectorCondition {
     }
 
     [ContextMenu("Cull Result")]
-    public void CullResult()
+    public override void CullResult()
     {
         if(targetSelector == null)
         {

@@ -81,7 +81,7 @@ public class SelectorMeshFilterCondition : SelectorCondition {
             for(int i = 0; i < targetSelector.results.Count;i++)
             {
                 MeshFilter target = targetSelector.results[i] as MeshFilter;
-                if(target.sharedMesh.name.Contains(exceptWord))
+                if(target.sharedMesh != null && target.sharedMesh.name.Contains(exceptWord))
                 {
                     targetSelector.results.RemoveAt(i);
                     i--;
@@ -98,7 +98,7 @@ public class SelectorMeshFilterCondition : SelectorCondition {
             bool isValid = true;
             for(int e = 0; e < expectWords.Count; e++)
             {
-                if(target.sharedMesh.name.Contains(expectWords[e]))
+                if(target.sharedMesh != null && target.sharedMesh.name.Contains(expectWords[e]))
                 {
                     isValid = false;
                     break;

@@ -15,7 +15,7 @@ public class SelectorTagAndLayerCondition : SelectorCondition {
     }
 
     [ContextMenu("Cull Result")]
-    public void CullResult()
+    public override void CullResult()
     {
         if(targetSelector == null)
         {
@@ -103,6 +103,6 @@ public class SelectorTagAndLayerCondition : SelectorCondition {
     public bool IsInLayerMask(GameObject obj, LayerMask layerMask)
     {
         int coefficient = 1 << obj.layer;
-        return (layerMask.value & coefficient) > 0;
+        return (layerMask.value & coefficient) != 0;
     }
 }

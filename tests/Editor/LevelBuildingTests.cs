@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class LevelBuildingTests : GameTest
@@ -283,6 +284,22 @@ public class LevelBuildingTests : GameTest
         Assert.Equal(new Color32(255, 0, 0, 255), (Color32)slot.colorTexture.GetPixel(255, 255));
         Assert.Equal(new Color32(255, 255, 255, 255), (Color32)slot.colorTexture.GetPixel(0, 255));
         Assert.Equal(new Color32(0, 0, 0, 255), (Color32)slot.colorTexture.GetPixel(255, 0));
+
+        // A typed hue runs to 359 and stays on a grey; each hue redraws the same square.
+        slot.hInputField = new GameObject("Hue").AddComponent<InputField>();
+        slot.colorTextureImage = new GameObject("Square").AddComponent<Image>();
+        slot.ColorValue = new Color32(255, 0, 0, 255);
+        slot.hInputField.text = "300";
+        slot.SetH(slot.hInputField);
+        Assert.Equal(300, slot.h);
+        Texture2D square = slot.colorTexture;
+        Sprite sprite = slot.colorTextureImage.sprite;
+        slot.ColorValue = new Color32(128, 128, 128, 255);
+        slot.hInputField.text = "200";
+        slot.SetH(slot.hInputField);
+        Assert.Equal("200", slot.hInputField.text);
+        Assert.Same(square, slot.colorTexture);
+        Assert.Same(sprite, slot.colorTextureImage.sprite);
         Assert.Empty(Host.Exceptions);
     }
 }

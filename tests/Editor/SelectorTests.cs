@@ -36,6 +36,7 @@ public class SelectorTests : GameTest
             Part<MeshRenderer>(props.transform, "Window").sharedMaterials = new[] { glass };
             Part<MeshRenderer>(props.transform, "Wheel").sharedMaterials = new[] { paint, glass };
             Part<MeshFilter>(props.transform.Find("Wheel"), "WheelMesh").sharedMesh = wheel;
+            Part<MeshFilter>(props.transform, "NoMesh");
             Part<MeshRenderer>(props.transform, "Hidden").gameObject.SetActive(false);
             Transform canvas = new GameObject("Canvas").transform;
             Part<Image>(canvas, "Icon").sprite = icon;
@@ -68,6 +69,9 @@ public class SelectorTests : GameTest
         EditorMenu.Run(meshes.targetSelector, "Select");
         GameObjectSelector.selection = new List<Object> { box };
         EditorMenu.Run(meshes, "AddMeshToExceptList");
+        // A filter without a mesh holds no word, so the expected word culls it.
+        meshes.selfExceptWords.Add("Box");
+        meshes.selfExpectWords.Add("Wheel");
         EditorMenu.Run(meshes, "Cull Result");
         Assert.Equal(new[] { "WheelMesh" }, Names(meshes.targetSelector.results));
 
@@ -76,7 +80,8 @@ public class SelectorTests : GameTest
         EditorMenu.Run(images.targetSelector, "Select");
         GameObjectSelector.selection = new List<Object> { icon };
         EditorMenu.Run(images, "AddToExpectSpriteList");
-        EditorMenu.Run(images, "Cull Result");
+        // A tool that runs its conditions through the base class gets each one's own cull.
+        ((SelectorCondition)images).CullResult();
         Assert.Equal(new[] { "Icon" }, Names(images.targetSelector.results));
 
         SelectorTextCondition texts = new GameObject("Texts").AddComponent<SelectorTextCondition>();
@@ -84,7 +89,7 @@ public class SelectorTests : GameTest
         EditorMenu.Run(texts.targetSelector, "Select");
         GameObjectSelector.selection = new List<Object> { arial };
         EditorMenu.Run(texts, "AddToExceptSpriteList");
-        EditorMenu.Run(texts, "Cull Result");
+        ((SelectorCondition)texts).CullResult();
         Assert.Equal(new[] { "Label" }, Names(texts.targetSelector.results));
     }
 
@@ -122,13 +127,13 @@ public class SelectorTests : GameTest
         EditorMenu.Run(byName, "AddNameToExceptList");
         Assert.Equal(new[] { "Lamp_B_broken" }, byName.selfExceptWords);
         EditorMenu.Run(selector, "Select");
-        EditorMenu.Run(byName, "Cull Result");
+        ((SelectorCondition)byName).CullResult();
         Assert.Equal(new[] { "Lamp_A" }, Names(selector.results));
 
         EditorMenu.Run(selector, "Select");
         byTag.exceptTags.Add("EditorOnly");
         byTag.exceptLayers = 1 << 4;
-        EditorMenu.Run(byTag, "Cull Result");
+        ((SelectorCondition)byTag).CullResult();
         Assert.Equal(new[] { "Street", "Tree", "Park", "Lamp_C" }, Names(selector.results));
 
         byPlace.targetValue = 5;
