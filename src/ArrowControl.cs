@@ -4,7 +4,7 @@ using UnityEngine;
 public class ArrowControl : MonoBehaviour {
 
     /// <summary>
-    /// Static registry: only the first component to wake with a given material scrolls it. Others
+    /// Static registry: only the first enabled component with a given material scrolls it. Others
     /// sharing that material stay still.
     /// </summary>
     public static List<Material> arrowMaterialList = new List<Material>();
@@ -14,7 +14,7 @@ public class ArrowControl : MonoBehaviour {
     bool moveMaterial;
     private Vector2 saveOffset = Vector2.zero;
 
-    private void Awake()
+    private void OnEnable()
     {
         if (!arrowMaterialList.Contains(arrow))
         {
@@ -43,9 +43,10 @@ public class ArrowControl : MonoBehaviour {
 
     private void OnDisable()
     {
-        // Once released, the material scrolls again only for a component whose Awake runs later.
+        // Once released, the material scrolls again for the next component to be enabled.
         if (moveMaterial)
         {
+            moveMaterial = false;
             if (arrowMaterialList.Contains(arrow))
             {
                 arrowMaterialList.Remove(arrow);

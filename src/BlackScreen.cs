@@ -18,6 +18,7 @@ public class BlackScreen : MonoBehaviour
         blackimage.enabled = true;
         blackanim.showTime = time;
         blackanim.Show();
+        CancelInvoke("CloseblackAnim");
         Invoke("CloseblackAnim",time);
         Invoke("RunBlackEvent",time * 0.5f);
     }

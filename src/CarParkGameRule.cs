@@ -772,7 +772,7 @@ public class CarParkGameRule : MonoBehaviour
             nextLevelData.isunlcok = true;
         }
 
-        this.uiCtrl.SetWinInfo(getMoney, (int)time * (int)Main.Sington().GetNowLevelData(this.level).bounsRatio,
+        this.uiCtrl.SetWinInfo(getMoney, (int)(time * Main.Sington().GetNowLevelData(this.level).bounsRatio),
             "x" + add_star, "x" + Main.Sington().GetNowLevelData(this.level).money, "x" + (int)this.time, "x" + ((int)Main.Sington().GetNowLevelData(this.level).bounsRatio).ToString());
 
         // The credited bonus truncates the product. Example: time 45.7 with ratio 2 adds 91 coins

@@ -13,7 +13,7 @@ public class CarStationOpenDoor : MonoBehaviour {
     GameObject CurrentOBJ;
     void OnTriggerEnter(Collider coll)
     {
-        if(triggerLayer.value == LayerMask.GetMask(LayerMask.LayerToName(coll.gameObject.layer)))
+        if((triggerLayer.value & (1 << coll.gameObject.layer)) != 0)
         {
             if (isOpen == false)
             {

@@ -11,14 +11,15 @@ public class GoUpTriger : RideTriger
     // Update is called once per frame
     void Update()
     {
-        // V starts a ride and C ends one. Both fade over 1 second and pass a method name of this
-        // object to DoFade.
-        if (Input.GetKeyDown(KeyCode.V))
+        // V starts a ride and C ends one, only at the trigger someone is inside (the rider stays
+        // inside while riding, as hiding a collider sends no exit). Both fade over 1 second and
+        // pass a method name of this object to DoFade.
+        if (havePeople && Input.GetKeyDown(KeyCode.V))
         {
             FadeEffect.DoFade(1f, gameObject, "DoRide", 0f);
             MasterAudio.PlaySound("Ride");
         }
-        if (Input.GetKeyDown(KeyCode.C))
+        if (havePeople && Input.GetKeyDown(KeyCode.C))
         {
             FadeEffect.DoFade(1f, gameObject, "DoUnRide", 0f);
             MasterAudio.PlaySound("Ride");
@@ -31,14 +32,20 @@ public class GoUpTriger : RideTriger
         missionInfo.Add("RideCar", this);
         // Vehicle input is switched off before UnRideCar is posted. Both messages carry this
         // trigger under "RideCar".
-        car.GetComponent<VehicleController>().isCanUse = false;
+        if (car.GetComponent<VehicleController>())
+        {
+            car.GetComponent<VehicleController>().isCanUse = false;
+        }
         NotificationCenter.DefaultCenter.PostNotification(this, "UnRideCar", missionInfo);
 
     }
 
     void DoRide()
     {
-        car.GetComponent<VehicleController>().isCanUse = true;
+        if (car.GetComponent<VehicleController>())
+        {
+            car.GetComponent<VehicleController>().isCanUse = true;
+        }
 
         Hashtable missionInfo = new Hashtable();
         missionInfo.Add("RideCar", this);

@@ -109,7 +109,9 @@ public class Helicopter : MonoBehaviour {
             rigibody.AddForce(transform.forward * CrossPlatformInputManager.GetAxis("Vertical") * forwardAcceleration, ForceMode.Acceleration);
             rigibody.AddTorque(new Vector3(0, CrossPlatformInputManager.GetAxis("LeftHorizontal") * 1f, 0), ForceMode.Acceleration);
             
-            Vector3 targetRotation = transform.eulerAngles - Vector3.one * 180f;
+            // The tilt back to level, from -180 to 180 degrees: zero when level, largest upside down.
+            Vector3 angles = transform.eulerAngles + Vector3.one * 180f;
+            Vector3 targetRotation = Vector3.one * 180f - new Vector3(Mathf.Repeat(angles.x, 360f), Mathf.Repeat(angles.y, 360f), Mathf.Repeat(angles.z, 360f));
             if (targetRotation.z > 0)
             {
                 rigibody.AddTorque(transform.forward * targetRotation.z * stableValue, ForceMode.VelocityChange);

@@ -171,7 +171,7 @@ public class MiniMap : MonoBehaviour {
 			if (points[i] == miniPoint)
 			{
 				// Every entry equal to miniPoint is removed along with its icon.
-				Destroy(points[i].inMiniMapUI);
+				Destroy(points[i].inMiniMapUI.gameObject);
 				points.RemoveAt(i);
 			}
 		}

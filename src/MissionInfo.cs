@@ -20,6 +20,8 @@ public class MissionInfo : MonoBehaviour
     public float trashmasterFullCapacityValue;
     public float trashmasterCurrentTrashWeightValue;
     public ImageSlot trashMasterImageSlot;
+    // Where the mission and the truck weight end once every requested change has played.
+    float missionEndValue, trashmasterEndTrashWeightValue;
 
     public int currentLevel;
     public GDELevelDataData levelData;
@@ -75,7 +77,7 @@ public class MissionInfo : MonoBehaviour
         Main.Sington().GetGameDate().TryGetCustom(Main.Sington().GetUserData().nowcar, out carData);
 
         //Init value
-        missionCurrentValue = 0;
+        missionEndValue = missionCurrentValue = 0;
         missionTargetValue = (float)levelData.targetTrashWeight;
         // The bar's fill range excludes the weight the truck starts with. With target 100 and
         // initLeftWeight 20, that is 80.
@@ -87,7 +89,7 @@ public class MissionInfo : MonoBehaviour
         trashmasterFullCapacityValue = carData.current_master.fullCapacity;
         trashMasterImageSlot.Init(carData.current_master.maxfullCapacity, trashmasterFullCapacityValue);
         // The truck begins the level already carrying initLeftWeight.
-        trashmasterCurrentTrashWeightValue = (float)levelData.initLeftWeight;
+        trashmasterEndTrashWeightValue = trashmasterCurrentTrashWeightValue = (float)levelData.initLeftWeight;
 
 
         trashMasterImageSlot.FreshInfo((float)levelData.initLeftWeight);
@@ -110,8 +112,11 @@ public class MissionInfo : MonoBehaviour
     }
 
 
+    // A change requested while an earlier one still plays takes over from it and ends at the sum of both.
     public void SetTrashCurrentWeightChange(float targetAddValue, float targetDuration, float targetDelay =0)
     {
+        DOTween.Kill("TrashWeight");
+        trashmasterEndTrashWeightValue += targetAddValue;
         DOTween.To(()
             => {
                 return trashmasterCurrentTrashWeightValue;
@@ -120,13 +125,15 @@ public class MissionInfo : MonoBehaviour
             {
                 trashmasterCurrentTrashWeightValue = x;
             },
-            trashmasterCurrentTrashWeightValue + targetAddValue, targetDuration).SetUpdate(true).SetEase(Ease.Linear).SetDelay(targetDelay);
+            trashmasterEndTrashWeightValue, targetDuration).SetUpdate(true).SetEase(Ease.Linear).SetDelay(targetDelay).SetId("TrashWeight");
 
 
 
     }
     public void SetMissionCurrentWeightChange(float targetAddValue, float targetDuration, float targetDelay = 0)
     {
+        DOTween.Kill("MissionWeight");
+        missionEndValue += targetAddValue;
         DOTween.To(()
             => {
                 return missionCurrentValue;
@@ -135,7 +142,7 @@ public class MissionInfo : MonoBehaviour
             {
                 missionCurrentValue = x;
             },
-            missionCurrentValue + targetAddValue, targetDuration).SetUpdate(true).SetEase(Ease.Linear).SetDelay(targetDelay);
+            missionEndValue, targetDuration).SetUpdate(true).SetEase(Ease.Linear).SetDelay(targetDelay).SetId("MissionWeight");
     }
 
     public void InitTotalMissionCount(int totalCount)

@@ -110,9 +110,9 @@ public class MissionNode : EasyPrefabExData {
 	public virtual void MissionComplete() {
 		name = nodeName +"--Done";
 		isActive = false;
-		// The parent completes and jumps before this node jumps. This assumes the node has a
-		// parent transform.
-		if (isCompleteParent) {
+		// The parent completes and jumps before this node jumps. A root node has no parent to
+		// complete.
+		if (isCompleteParent && transform.parent != null) {
 			if (transform.parent.GetComponent<MissionNode> () != null) {
 				transform.parent.GetComponent<MissionNode> ().MissionComplete ();
 			}
@@ -125,9 +125,12 @@ public class MissionNode : EasyPrefabExData {
 	#region Mission Behaviour
 	/// <summary>
 	/// Targets are siblings. A missing target, or one without MissionNode, starts nothing and ends
-	/// the chain.
+	/// the chain, as does a root node, which has no siblings to jump to.
 	/// </summary>
 	public void MissionJump() {
+		if (transform.parent == null) {
+			return;
+		}
 		if (jumpType == JumpType.NEXT) {
 			if (transform.parent.childCount> transform.GetSiblingIndex() + 1) {
 				Transform tarNode = transform.parent.GetChild (transform.GetSiblingIndex() + 1);

@@ -82,7 +82,7 @@ public class NpcCar : MonoBehaviour {
             nowSpeed = Mathf.MoveTowards(nowSpeed, speed, 3 * Time.deltaTime);
         }
         //车轮转动
-        if (wheelRadiu <= 0) {
+        if (wheelRadiu > 0) {
             wheelRotationSpeed = nowSpeed / wheelRadiu;
         }
         for (int i = 0; i < wheels.Length; i++) {

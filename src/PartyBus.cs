@@ -47,9 +47,9 @@ public class PartyBus : MonoBehaviour
         }
 
         //载入车子属性
-        if (car)
+        if (car && cardata != null)
         {
-            // Requires cardata to be found for CarName. Level 1 gives the base value, so speed
+            // Skipped when CarName has no cardata. Level 1 gives the base value, so speed
             // 100, addspeed 10 and nowLevel 3 give 120.
             float tempSpeed = cardata.speed + (cardata.nowLevel - 1) * cardata.addspeed;
             float tempRotateSpeed = cardata.handle + (cardata.nowLevel - 1) * cardata.addhandle;

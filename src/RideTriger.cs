@@ -19,14 +19,15 @@ public class RideTriger : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (Input.GetKeyDown(KeyCode.V))
+		if (havePeople && Input.GetKeyDown(KeyCode.V))
 		{
-			// V rides and C leaves. The method name is passed as a string, so renaming DoRide or
-			// DoUnRide breaks the fade callback.
+			// V rides and C leaves, only at the trigger someone is inside (the rider stays inside
+			// while riding, as hiding a collider sends no exit). The method name is passed as a
+			// string, so renaming DoRide or DoUnRide breaks the fade callback.
 			FadeEffect.DoFade(1,gameObject,"DoRide");
             MasterAudio.PlaySound("Ride");
         }
-		if (Input.GetKeyDown(KeyCode.C))
+		if (havePeople && Input.GetKeyDown(KeyCode.C))
 		{
 			FadeEffect.DoFade(1, gameObject, "DoUnRide");
             MasterAudio.PlaySound("Ride");
@@ -48,7 +49,10 @@ public class RideTriger : MonoBehaviour
 
     void DoRide()
     {
-        car.GetComponent<VehicleController>().isCanUse = true;
+        if (car.GetComponent<VehicleController>())
+        {
+            car.GetComponent<VehicleController>().isCanUse = true;
+        }
         Hashtable ht=new Hashtable();
         ht.Add("RideCar",this);
         NotificationCenter.DefaultCenter.PostNotification(this,"RideCar",ht);

@@ -353,7 +353,7 @@ public class TrashmasterBehaviourControl : MonoBehaviour
 
     public void CollectionTrash(System.Action callBack)
     {
-        if (inActionState || inCollectingTrashState)
+        if (inActionState || inCollectingTrashState || inClearTrashState)
         {
             return;
         }
@@ -402,7 +402,7 @@ public class TrashmasterBehaviourControl : MonoBehaviour
 
     public void ClearTrash(System.Action callBack, bool openContainerFlag = true)
     {
-        if (inActionState || inClearTrashState)
+        if (inActionState || inClearTrashState || inCollectingTrashState)
         {
             return;
         }
@@ -777,7 +777,7 @@ public class TrashmasterBehaviourControl : MonoBehaviour
         currentActionList.Clear();
         if (trashRandom != null && currentMissionInfo.trashmasterCurrentTrashWeightValue > 0f)
         {
-            trashRandom.SetTrashType(UnityEngine.Random.Range(0, trashRandom.trashTypes.Count - 1));
+            trashRandom.SetTrashType(UnityEngine.Random.Range(0, trashRandom.trashTypes.Count));
         }
         openContainerCallBack = callBack;
         if (openContainer.Count > 0)

@@ -262,8 +262,8 @@ public class VehicleController : MonoBehaviour
             }
         }
 
-        // Walks NumWheels, not Wheels.Count, so the list must hold at least NumWheels entries.
-        for (index = 0; index < NumWheels; index++)
+        // Walks the list as trimmed above, which may hold fewer than NumWheels entries.
+        for (index = 0; index < Wheels.Count; index++)
         {
             WheelControl wheel = Wheels[index];
             if (wheel.Collider != null)

@@ -47,7 +47,7 @@ namespace CustomJoystick
 
             // Y is dropped and the vector renormalized, so speed stays 1. A result of zero length
             // stays zero.
-            Vector3 direction = _mainCameraTransform.InverseTransformDirection(maxDotVector);
+            Vector3 direction = _mainCameraTransform.TransformDirection(maxDotVector);
             direction.y = 0f;
             direction.Normalize();
             

@@ -237,7 +237,7 @@ public class InGameControlsTests : GameTest
     {
         Play(4);
         RideTriger door = null;
-        VehicleController jeep = null;
+        VehicleController jeep = null, other = null;
         Host.Build(() =>
         {
             scene.Rule.player = new GameObject("Driver", typeof(BoxCollider));
@@ -245,6 +245,9 @@ public class InGameControlsTests : GameTest
             door = (RideTriger)new GameObject("Door").AddComponent(rider);
             door.transform.position = new Vector3(5, 0, 5);
             door.car = jeep.gameObject;
+            // Another car's door, which nobody stands in.
+            other = new GameObject("Other", typeof(Rigidbody)).AddComponent<VehicleController>();
+            ((RideTriger)new GameObject("OtherDoor").AddComponent(rider)).car = other.gameObject;
         });
         Host.Message(door.gameObject, "OnTriggerEnter", scene.Rule.player.GetComponent<Collider>());
         Assert.True(door.havePeople);
@@ -253,6 +256,7 @@ public class InGameControlsTests : GameTest
         Host.Step();
         Assert.True(Host.RunUntil(() => !scene.Rule.player.activeSelf, 3));
         Assert.True(jeep.isCanUse);
+        Assert.False(other.isCanUse);
         Assert.Same(jeep.transform, Follow.target);
         Assert.Equal("Camera2", Follow.cameraName);
 

@@ -19,6 +19,7 @@ public class VehicleTests : GameTest
     {
         VehicleController jeep = null;
         WheelControl front = null, rear = null;
+        RideTriger door = null;
         Host.Build(() =>
         {
             GameObject car = new GameObject("Jeep", typeof(Rigidbody));
@@ -29,7 +30,7 @@ public class VehicleTests : GameTest
             jeep.Wheels = new List<WheelControl> { front, rear };
             jeep.EBrakePower = 1000;
             car.AddComponent<AudioCtrl>();
-            RideTriger door = new GameObject("Door").AddComponent<RideTriger>();
+            door = new GameObject("Door").AddComponent<RideTriger>();
             door.transform.SetParent(car.transform);
             door.car = car;
         });
@@ -39,6 +40,7 @@ public class VehicleTests : GameTest
         Host.Step();
         Assert.Equal(0, rear.Collider.motorTorque);
 
+        Host.Message(door.gameObject, "OnTriggerEnter");
         Host.KeyDown(KeyCode.V);
         Host.Step();
         Assert.True(Host.RunUntil(() => jeep.isCanUse, 3));
@@ -191,12 +193,34 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
+    public void AFlyingHelicopterIsTurnedBackOnlyByItsTilt()
+    {
+        Helicopter helicopter = null;
+        Host.Build(() =>
+        {
+            helicopter = new GameObject("Helicopter", typeof(Rigidbody)).AddComponent<Helicopter>();
+            helicopter.body = new GameObject("Body").transform;
+            helicopter.isCanUse = true;
+            helicopter.state = Helicopter.HelicoperState.Fly;
+        });
+        Host.Step();
+        Assert.Equal(Vector3.zero, helicopter.rigibody.angularVelocity);
+
+        // Rolled 20 degrees, one physics step turns it back by 20 x stableValue.
+        helicopter.transform.eulerAngles = new Vector3(0, 0, 20);
+        Host.Step(Time.fixedDeltaTime);
+        Assert.Equal(-20 * helicopter.stableValue, helicopter.rigibody.angularVelocity.z, 5);
+    }
+
+    [Fact]
     public void TheFourWayStickMovesAlongTheNearestAxis()
     {
         FourWayController walker = null;
+        Transform camera = null;
         Host.Build(() =>
         {
-            new GameObject("Camera", typeof(Camera)).tag = "MainCamera";
+            camera = new GameObject("Camera", typeof(Camera)).transform;
+            camera.tag = "MainCamera";
             walker = new GameObject("Walker").AddComponent<FourWayController>();
         });
         Host.SetAxis("Horizontal", 0.9f);
@@ -204,5 +228,11 @@ public class VehicleTests : GameTest
         Host.Run(1);
         Assert.Equal(1, walker.transform.position.x, 1);
         Assert.Equal(0, walker.transform.position.z, 3);
+
+        // Turned a quarter to the right, the camera's right is the world's back.
+        camera.eulerAngles = new Vector3(0, 90, 0);
+        Host.Run(1);
+        Assert.Equal(1, walker.transform.position.x, 1);
+        Assert.Equal(-1, walker.transform.position.z, 1);
     }
 }

@@ -157,6 +157,22 @@ public class WorldEffectsTests : GameTest
     }
 
     [Fact]
+    public void AStationLeftOnEveryLayerOpensForACar()
+    {
+        CarStationOpenDoor station = null;
+        Collider car = null;
+        Host.Build(() =>
+        {
+            station = With<CarStationOpenDoor>("Station", typeof(BoxCollider));
+            station.openanim = With<UITween>("Door");
+            car = new GameObject("Car", typeof(BoxCollider)).GetComponent<Collider>();
+        });
+        Host.Message(station.gameObject, "OnTriggerEnter", car);
+        Assert.True(station.isOpen);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void SceneHelpersSetTheirObjectsUp()
     {
         if (!Host.LayerNames.Contains("Ground"))

@@ -312,6 +312,68 @@ public class InGameTests : GameTest
     }
 
     [Fact]
+    public void ACollectAskedForDuringAnUnloadWaitsAndTheUnloadEnds()
+    {
+        InGameScene scene = InGameScene.Build(2, factory: true);
+        Host.Step();
+        Host.Step();
+        ParkArea area = Object.FindObjectsOfType<ParkArea>().Single();
+        Host.Message(area.center.gameObject, "OnTriggerEnter", scene.Truck.Find("ParkCube").GetComponent<Collider>());
+        Assert.True(Host.RunUntil(() => scene.ClearTrashButton.gameObject.activeSelf, 3));
+        Click(scene.ClearTrashButton);
+
+        // The truck backs up to unload while the container's menu asks for a collect.
+        EditorMenu.Run(scene.Trashmaster, "CollectionTrash");
+
+        Assert.True(Host.RunUntil(() => scene.Rule.hasWin, 10));
+        Assert.False(scene.Trashmaster.inCollectingTrashState);
+        Assert.Equal(0, Load(scene));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void WeightChangesThatOverlapAddUpAndTheDeliveryWins()
+    {
+        InGameScene scene = InGameScene.Build(2, factory: true);
+        Host.Step();
+        Host.Step();
+
+        // Two unloads of 20 each, the second while the first still plays.
+        for (int i = 0; i < 2; i++)
+        {
+            scene.Mission.SetTrashCurrentWeightChange(-20, 1);
+            scene.Mission.SetMissionCurrentWeightChange(20, 1);
+            Host.Run(0.5f);
+        }
+        Host.Run(1);
+
+        Assert.Equal(0, Load(scene));
+        Assert.Equal(40, scene.Mission.missionCurrentValue);
+        Assert.True(scene.Mission.CheckWin());
+    }
+
+    [Fact]
+    public void ARootMissionThatItsLastStepCompletesEndsTheChain()
+    {
+        MissionNode root = null, step = null;
+        Host.Build(() =>
+        {
+            root = new GameObject("Tutorial").AddComponent<MissionNode>();
+            root.isParent = true;
+            step = new GameObject("Step").AddComponent<MissionNode>();
+            step.transform.SetParent(root.transform);
+            step.isAutoComplete = step.isCompleteParent = true;
+        });
+        Host.Step();
+
+        root.MissionStart();
+
+        Assert.False(step.isActive);
+        Assert.False(root.isActive);
+        Assert.EndsWith("--Done", root.name);
+    }
+
+    [Fact]
     public void TheLastLevelsNextLevelButtonGoesToTheCover()
     {
         InGameScene scene = InGameScene.Build(43, canWeight: 40);
