@@ -514,7 +514,7 @@ namespace UnityEngine
                 return copy;
             }
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            bool asset = creatingAsset;
+            bool wasCreatingAsset = creatingAsset;
             creatingAsset = false;
             BeginDefer();
             GameObject root;
@@ -538,7 +538,7 @@ namespace UnityEngine
             }
             finally
             {
-                creatingAsset = asset;
+                creatingAsset = wasCreatingAsset;
                 EndDefer();
             }
             return original is GameObject ? root : (Object)map[original];
@@ -560,11 +560,11 @@ namespace UnityEngine
             {
                 if (c is Transform || c.destroyed)
                     continue;
-                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                cc.gameObject = copy;
-                copy.components.Add(cc);
-                map[c] = cc;
-                ComponentAdded(cc);
+                Component componentCopy = (Component)Activator.CreateInstance(c.GetType(), true);
+                componentCopy.gameObject = copy;
+                copy.components.Add(componentCopy);
+                map[c] = componentCopy;
+                ComponentAdded(componentCopy);
             }
             foreach (Transform child in source.transform.children)
             {
