@@ -75,20 +75,20 @@ public class ParkArea : MonoBehaviour
 	    // re-arm.
 	    if (succeed)
 	    {
-	        bool hasCar = true;
+	        bool allEmpty = true;
             for (int i = 0; i < Sides.Length; i++)
 	        {
 	            if (Sides[i].hitCount > 0)
 	            {
-	                hasCar = false;
+	                allEmpty = false;
 	            }
 	        }
 	        if (center.hitCount > 0)
 	        {
-	            hasCar = false;
+	            allEmpty = false;
 	        }
 
-	        if (hasCar)
+	        if (allEmpty)
 	        {
 	            succeed = false;
 	        }

@@ -44,12 +44,12 @@ public class RigidbodyisKinematicChecker : MonoBehaviour {
         // The delay follows Time.timeScale, because ignoreTimeScale is false.
         DOVirtual.DelayedCall(freshInterval,()=>FreshWheelEnable(true), false);
     }
-    public void FreshWheelEnable(bool flag)
+    public void FreshWheelEnable(bool enable)
     {
         for (int i = 0; i < wheels.Length; i++)
         {
             if(wheels[i]!=null)
-                wheels[i].enabled = flag;
+                wheels[i].enabled = enable;
         }
     }
 }

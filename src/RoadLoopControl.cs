@@ -28,11 +28,11 @@ public class RoadLoopControl : MonoBehaviour {
     public void SetScaleLoopRoadMaterial()
     {
         // The scale is truncated, so 2.7 uses the material for 2. It must be at least 1.
-        int i = (int)transform.parent.localScale.x;
+        int scale = (int)transform.parent.localScale.x;
         for (int j = 0; j < rendererList.Count; j++)
         {
             // Uses sharedMaterial, so renderers at the same scale share one material.
-            rendererList[j].sharedMaterial = GetTargetScaleMaterial(i, scaleMaterialList);
+            rendererList[j].sharedMaterial = GetTargetScaleMaterial(scale, scaleMaterialList);
         }
     }
 

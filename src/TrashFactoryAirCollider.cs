@@ -23,11 +23,11 @@ public class TrashFactoryAirCollider : MonoBehaviour {
     /// <summary>
     /// Every array entry must be assigned. All colliders get the same state.
     /// </summary>
-    void ToggleCollider (bool flag)
+    void ToggleCollider (bool enable)
     {
         for(int x = 0 ; x <trashFactoryAirColliers.Length ; x++)
         {
-            trashFactoryAirColliers[x].enabled = flag;
+            trashFactoryAirColliers[x].enabled = enable;
         }
     }
 

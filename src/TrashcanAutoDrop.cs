@@ -20,11 +20,11 @@ public class TrashcanAutoDrop : MonoBehaviour {
     /// <summary>
     /// grounds holds no duplicates. The can stays kinematic while any ground remains listed.
     /// </summary>
-    public void AddGround(GameObject OBJ)
+    public void AddGround(GameObject ground)
     {
-        if (!grounds.Contains(OBJ))
+        if (!grounds.Contains(ground))
         {
-            grounds.Add(OBJ);
+            grounds.Add(ground);
             
         }
         trashrigi.isKinematic = true;
@@ -34,9 +34,9 @@ public class TrashcanAutoDrop : MonoBehaviour {
     /// Physics resumes only when the list is empty. Removing an unlisted object still rechecks the
     /// count.
     /// </summary>
-    public void RemoveGround(GameObject OBJ)
+    public void RemoveGround(GameObject ground)
     {
-        grounds.Remove(OBJ); 
+        grounds.Remove(ground); 
         if (grounds.Count <= 0)
         {
             trashrigi.isKinematic = false;

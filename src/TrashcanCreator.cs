@@ -358,12 +358,12 @@ public class TrashcanCreator : MonoBehaviour
     /// <returns></returns>
     public bool CheckIfNeedCreateNextTrashCollection()
     {
-        bool flag = false;
+        bool needCreate = false;
         if (trashCurrentShowWeight - trashCurrentClearWeight < currentLevelData.nextCreateTrashCondition)
         {
-            flag = true;
+            needCreate = true;
         }
-        return flag;
+        return needCreate;
     }
     [ContextMenu("ShowNextWaveTrashcanCollection")]
     public void ShowNextWaveTrashcanCollection()
