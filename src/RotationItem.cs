@@ -151,7 +151,7 @@ public class RotationItem : JointItem
             // Speed is set so one sweep across the whole range takes actionTargetTime. With limits
             // 0 to 90 and 3 s, that is 30 degrees per second. At 0 s, the previous actionSpeed is
             // kept.
-            actionSpeed = (float)((actionLimit.y - actionLimit.x) / actionTargetTime);
+            actionSpeed = (actionLimit.y - actionLimit.x) / actionTargetTime;
         }
 
         endActionCallBack = callBack;

@@ -104,7 +104,7 @@ public class ScaleLocalItem : JointItem
         Debug.Log(name + " BeginAction " + Time.time);
         if (actionTargetTime != 0)
         {
-            actionSpeed = (float)((actionLimit.y - actionLimit.x) / actionTargetTime);
+            actionSpeed = (actionLimit.y - actionLimit.x) / actionTargetTime;
         }
 
         endActionCallBack = callBack;

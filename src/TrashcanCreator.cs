@@ -82,8 +82,7 @@ public class TrashcanCreator : MonoBehaviour
     }
     public void LevelInit()
     {
-        GDELevelDataData temData = Main.Sington().GetNowLevelData(CarParkGameRule.single.level);
-        currentLevelData = temData;
+        currentLevelData = Main.Sington().GetNowLevelData(CarParkGameRule.single.level);
         ExtensityMethod.ClearNullItem(ref availableTrashPointList);
         CreateAllTrashInOneTime();//设置参数,//添加箭头
         ShowTargetWaveTrashcanCollection(currentShowWaveIndex);
@@ -97,7 +96,7 @@ public class TrashcanCreator : MonoBehaviour
             if (trashFactoryTargetParkArea[i] != null)
             {
                 trashFactoryTargetParkArea[i].gameObject.SetActive(false);
-                GameObject temObj = (GameObject)Instantiate(currentLevelMap.trashFactoryParkAreaPrefab.gameObject);
+                GameObject temObj = Instantiate(currentLevelMap.trashFactoryParkAreaPrefab.gameObject);
                 temObj.transform.position = trashFactoryTargetParkArea[i].transform.position;
                 temObj.transform.rotation = trashFactoryTargetParkArea[i].transform.rotation;
                 temTrashFactoryTargetParkArea.Add(temObj.GetComponent<ParkArea>());
