@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One named camera preset of SmoothFollow. ChangeCameraByName copies every field but the name
-/// onto the camera.
+/// One named camera preset of SmoothFollow. ChangeCameraByName copies every field onto the
+/// camera, the name into cameraName.
 /// </summary>
 [System.Serializable]
 public class SmoothFollowData
