@@ -19,8 +19,8 @@ public class NpcCar : MonoBehaviour {
     public float rotationLerpSpeed = 5;
     public NpcCarState state;
     public float nowSpeed;
-    private Vector3 point1;
-    private Vector3 point2;
+    private Vector3 carPoint;
+    private Vector3 targetPoint;
     public Transform[] wheels;
 	// Use this for initialization
 	void Start () {
@@ -93,11 +93,11 @@ public class NpcCar : MonoBehaviour {
     //测试距离
     bool DetectReachTarget() {
         
-        point1 = transform.position;
-        point2 = target.transform.position;
-        point1.y = 0;
-        point2.y = 0;
-        if (Vector3.Distance(point1,point2) <thresholdDistance) {
+        carPoint = transform.position;
+        targetPoint = target.transform.position;
+        carPoint.y = 0;
+        targetPoint.y = 0;
+        if (Vector3.Distance(carPoint,targetPoint) <thresholdDistance) {
             return true;
         }
 

@@ -6,7 +6,7 @@ public class UITextAddAnimation : MonoBehaviour {
     public UITween textanim;
     public Text showtext;
 
-    private int fixednum = 1;
+    private int step = 1;
     public int nowNum = 0;
     static int targetnum = 0;
     bool isPlaying;
@@ -35,8 +35,8 @@ public class UITextAddAnimation : MonoBehaviour {
             yield return new WaitForSeconds(0.05f);
             // The step grows as 3, 7, 15 and so on, so the shown value runs 3, 10, 25. Any
             // overshoot is clamped after the loop.
-            fixednum += fixednum+1;
-            nowNum += fixednum;
+            step += step+1;
+            nowNum += step;
             showtext.text = nowNum.ToString();
             soundcount++;
             // The reward sound plays on every 11th step.
@@ -60,7 +60,7 @@ public class UITextAddAnimation : MonoBehaviour {
             if (nowNum != targetnum && !isPlaying)
             {
                 isPlaying = true;
-                fixednum = 1;
+                step = 1;
                 textanim.Show();
                 StartCoroutine(StartTextAnim());
                 
