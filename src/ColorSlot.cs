@@ -253,7 +253,7 @@ public class ColorSlot : MonoBehaviour {
 		int maxrgb = rgbList [2];
 		int minrgb = rgbList [0];
 		float brightness = (float)maxrgb / 255;
-		float saturation = maxrgb == 0 ? 0 : (float)(maxrgb - minrgb) / (float)maxrgb;
+		float saturation = maxrgb == 0 ? 0 : (float)(maxrgb - minrgb) / maxrgb;
 		float hue = 0;
 		if (maxrgb == minrgb)
 		{
@@ -288,7 +288,7 @@ public class ColorSlot : MonoBehaviour {
 		v = Mathf.Clamp (v, 0, 1);
 		float fR = 0, fG = 0, fB = 0;
 		int i = (int)((h / 60) % 6);
-		float f = (float)h / 60 - i;
+		float f = h / 60 - i;
 
 		float a = v * (1 - s);
 		float b = v * (1 - f * s);

@@ -52,7 +52,7 @@ public class CreateCarParkPosition:MonoBehaviour {
         {
             if (SelectPos[i] == true)
             {
-                GameObject createobj =(GameObject )Instantiate(createObjectes[currentType]);
+                GameObject createobj =Instantiate(createObjectes[currentType]);
                 createobj.transform.SetParent(transform);
                 createobj.transform.localPosition =temp.positionInfo[i];
                 createobj.transform.localRotation = temp.rotationInfo[i];

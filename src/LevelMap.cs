@@ -158,6 +158,6 @@ public class LevelMap : MonoBehaviour
     public Vector3 GetGroundPositon(Vector3 position)
     {
         // The detected ground point is lifted by groundOffset along world up.
-        return SetGroundPosition.GetGroundPosition(position,groundDetectDistance,(int)groundLayer)+Vector3.up* groundOffset;
+        return SetGroundPosition.GetGroundPosition(position,groundDetectDistance,groundLayer)+Vector3.up* groundOffset;
     }
 }

@@ -10,7 +10,7 @@ public class SceneObjectPrefabReplace : MonoBehaviour
 	[ContextMenu("ReplaceWithPrefab")]
 	public void ReplaceWithPrefab()
 	{
-		GameObject instance = (GameObject)Instantiate (targetPrefab);
+		GameObject instance = Instantiate (targetPrefab);
 		instance.name = targetPrefab.name;
 		CopyTransformInfo (transform, instance.transform, usePrefabName, ignoreLocalScale);
 		DestroyImmediate (gameObject);
