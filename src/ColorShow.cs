@@ -55,36 +55,36 @@ public class ColorShow : MonoBehaviour
 			return;
 		}
 		preTexture = targetTexture;
-		List<Color32> temp = new List<Color32>();
-		temp.AddRange(targetTexture.GetPixels32());
-		temp.Sort(delegate(Color32 a,Color32 b) 
+		List<Color32> pixels = new List<Color32>();
+		pixels.AddRange(targetTexture.GetPixels32());
+		pixels.Sort(delegate(Color32 a,Color32 b) 
 		{
 			return FloatCompare(a.r,b.r);
 		});
 		maxR.Clear();
 		for (int i = 0; i < listCount; i++) {
 			ColorValue cv = new ColorValue();
-			cv.SetColor(temp[i]);
+			cv.SetColor(pixels[i]);
 			maxR.Add(cv);
 		}
-		temp.Sort(delegate(Color32 a,Color32 b) 
+		pixels.Sort(delegate(Color32 a,Color32 b) 
 			{
 				return FloatCompare(a.b,b.b);
 			});
 		maxB.Clear();
 		for (int i = 0; i < listCount; i++) {
 			ColorValue cv = new ColorValue();
-			cv.SetColor(temp[i]);
+			cv.SetColor(pixels[i]);
 			maxB.Add(cv);
 		}
-		temp.Sort(delegate(Color32 a,Color32 b) 
+		pixels.Sort(delegate(Color32 a,Color32 b) 
 			{
 				return FloatCompare(a.g,b.g);
 			});
 		maxG.Clear();
 		for (int i = 0; i < listCount; i++) {
 			ColorValue cv = new ColorValue();
-			cv.SetColor(temp[i]);
+			cv.SetColor(pixels[i]);
 			maxG.Add(cv);
 		}
 		

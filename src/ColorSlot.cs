@@ -355,11 +355,11 @@ public class ColorSlot : MonoBehaviour {
 	public void CheckRectTransformPosition(RectTransform targetTransform, Vector3 targetWorldPosition ,Vector3 beginLimit,Vector3 endLimit)
 	{
 		targetTransform.position = targetWorldPosition;
-		Vector3 temP = targetTransform.anchoredPosition;
-		temP.x = Mathf.Clamp (temP.x, beginLimit.x, endLimit.x);
-		temP.y = Mathf.Clamp (temP.y, beginLimit.y, endLimit.y);
-		temP.z = Mathf.Clamp (temP.z, beginLimit.z, endLimit.z);
-		targetTransform.anchoredPosition = temP;
+		Vector3 position = targetTransform.anchoredPosition;
+		position.x = Mathf.Clamp (position.x, beginLimit.x, endLimit.x);
+		position.y = Mathf.Clamp (position.y, beginLimit.y, endLimit.y);
+		position.z = Mathf.Clamp (position.z, beginLimit.z, endLimit.z);
+		targetTransform.anchoredPosition = position;
 	}
 	public void PickColorResult(Color32 result)
 	{
