@@ -52,13 +52,13 @@ public class EasyPrefabExData : MonoBehaviour {
 
     public void RegisterValue<T>(T addValue, string variable)
     {
-        EasyPrefabsStringData value = new EasyPrefabsStringData();
-        value.Name = variable;
+        EasyPrefabsStringData data = new EasyPrefabsStringData();
+        data.Name = variable;
         // This is the runtime full name, e.g. "System.Int32", which is also what
         // typeof(int).ToString() yields, so SetExData can match it.
-        value.type = addValue.GetType().FullName;
-        value.value = System.Convert.ToString(addValue, System.Globalization.CultureInfo.InvariantCulture);
-        dataList.Add(value);
+        data.type = addValue.GetType().FullName;
+        data.value = System.Convert.ToString(addValue, System.Globalization.CultureInfo.InvariantCulture);
+        dataList.Add(data);
     }
 }
 
@@ -188,12 +188,12 @@ public class EasyPrefabNode : MonoBehaviour {
         nodeList = new List<EasyPrefabNodeData>();
         TreeDataToUseData(list,0);
     }
-    void ReadFromTransfrom(Transform tram,EasyPrefabNodeDataTree parentNode)
+    void ReadFromTransfrom(Transform parent,EasyPrefabNodeDataTree parentNode)
     {
-        for (int i = 0; i < tram.childCount; i++)
+        for (int i = 0; i < parent.childCount; i++)
         {
             EasyPrefabNodeDataTree data = new EasyPrefabNodeDataTree();
-            Transform tarTrans = tram.GetChild(i);
+            Transform tarTrans = parent.GetChild(i);
             if (tarTrans.GetComponent<EasyPrefabNode>()!=null)
             {
                 data.name = tarTrans.GetComponent<EasyPrefabNode>().assetName;

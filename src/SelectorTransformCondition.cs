@@ -143,28 +143,28 @@ public class SelectorTransformCondition : SelectorCondition {
     /// <param name="flag">-1表示a小于b返回真,0表示a等于b返回真,1表示a大于b返回真</param>
     public bool CompareFloat(float a, float b, int flag)
     {
-        bool isValue = false;
+        bool result = false;
         if(flag == 0)
         {
             if(a == b)
             {
-                isValue = true;
+                result = true;
             }
         }
         else if(flag == 1)
         {
             if(a > b)
             {
-                isValue = true;
+                result = true;
             }
         }
         else if(flag == -1)
         {
             if(a < b)
             {
-                isValue = true;
+                result = true;
             }
         }
-        return isValue;
+        return result;
     }
 }
