@@ -33,11 +33,11 @@ public class ComponentSearch : MonoBehaviour {
         {
             for(int x = 0 ; x < targetRoot.Length ; x++)
             {
-                MeshFilter[] temp = targetRoot[x].GetComponentsInChildren<MeshFilter>();
-                for (int y = 0 ; y <temp.Length ; y++)
+                MeshFilter[] filters = targetRoot[x].GetComponentsInChildren<MeshFilter>();
+                for (int y = 0 ; y <filters.Length ; y++)
                 {
                     // Roots with overlapping hierarchies add the same object more than once.
-                    targetObjectList.Add(temp[y].gameObject);
+                    targetObjectList.Add(filters[y].gameObject);
                 }
             }
         }

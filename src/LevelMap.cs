@@ -67,17 +67,17 @@ public class LevelMap : MonoBehaviour
         else
         {
             //参数
-            Vector3 tEDvalue = Vector3.zero;
+            Vector3 offset = Vector3.zero;
             List<TrashMakerPoint> resultList = new List<TrashMakerPoint>();
 
             //计算
             for(int i=0;i<targetList.Count;i++)
             {
-                tEDvalue = targetList[i].transform.position - targetTransform.position;
+                offset = targetList[i].transform.position - targetTransform.position;
                 // Distance is measured on the ground plane only. An offset of (3, 10, 4) counts as
                 // 5.
-                tEDvalue.y = 0;
-                if(tEDvalue.magnitude<=maxDistance)
+                offset.y = 0;
+                if(offset.magnitude<=maxDistance)
                 {
                     resultList.Add(targetList[i]);
                 }

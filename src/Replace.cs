@@ -22,8 +22,8 @@ public class Replace : MonoBehaviour
         // Dropped to y 0 first, so the copy sits at ground height with the same rotation and
         // parent.
         transform.position = new Vector3(transform.position.x, 0, transform.position.z);
-        GameObject temp = Instantiate(replaceObj, transform.position, transform.rotation);
-        temp.transform.parent = transform.parent;
+        GameObject copy = Instantiate(replaceObj, transform.position, transform.rotation);
+        copy.transform.parent = transform.parent;
         transform.gameObject.DestroyObject();
     }
 }

@@ -77,8 +77,8 @@ public class TransformLocationPair : MonoBehaviour {
 
     public Transform SearchTargetLocation(Transform currentPosition, bool ignoreHeight,string targetKeyWords)
     {
-        List<Transform> temp = new List<Transform>();
-        Transform tempLocation = null;
+        List<Transform> matches = new List<Transform>();
+        Transform nearest = null;
         ExtensityMethod.ClearNullItem(ref locations);
         if(locations.Count == 0 || locationParent == null)
         {
@@ -88,9 +88,9 @@ public class TransformLocationPair : MonoBehaviour {
         {
             if (locations[x].name == targetKeyWords)
             {
-                if (!temp.Contains(locations[x]))
+                if (!matches.Contains(locations[x]))
                 {
-                    temp.Add(locations[x]);
+                    matches.Add(locations[x]);
                 }
             }
         }
@@ -98,9 +98,9 @@ public class TransformLocationPair : MonoBehaviour {
         // Picks the nearest by distance, measured on XZ only when ignoreHeight is set. Ties keep
         // the first match, and null comes back when no name matches.
         float nearestValue = float.MaxValue;
-        for (int x = 0 ; x  < temp.Count ; x++)
+        for (int x = 0 ; x  < matches.Count ; x++)
         {
-            compareValue = (temp[x].position-currentPosition.position);
+            compareValue = (matches[x].position-currentPosition.position);
             if (ignoreHeight)
             {
                 compareValue.y = 0;
@@ -108,10 +108,10 @@ public class TransformLocationPair : MonoBehaviour {
             if(compareValue.magnitude<nearestValue)
             {
                 nearestValue = compareValue.magnitude;
-                tempLocation = temp[x];
+                nearest = matches[x];
             }
         }
-        return tempLocation;
+        return nearest;
     }
     [ContextMenu("AdjustLocation")]
     public void AdjustLocation()
@@ -119,10 +119,10 @@ public class TransformLocationPair : MonoBehaviour {
         // WorldFixedLocation instances are never moved here.
         if(targetLocationType == LocationType.DynamicLocation)
         {
-            Transform temp = SearchTargetLocation(transform, ignoreHeight, locationKeyWords);
-            if(temp != null)
+            Transform location = SearchTargetLocation(transform, ignoreHeight, locationKeyWords);
+            if(location != null)
             {
-                SetTransform(transform,temp);
+                SetTransform(transform,location);
             }
         }  
     }
