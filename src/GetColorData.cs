@@ -7,11 +7,10 @@ public class GetColorData : MonoBehaviour {
     [ContextMenu("获取颜色")]
     public void GetColor()
     {
-        var color = nowColor;
         colordata = string.Empty;
-        colordata = (int)(color.r * 255)+",";
-        colordata += (int)(color.g * 255)+",";
-        colordata += (int)(color.b * 255) + ",";
+        colordata = (int)(nowColor.r * 255)+",";
+        colordata += (int)(nowColor.g * 255)+",";
+        colordata += (int)(nowColor.b * 255) + ",";
         colordata += "255";
     }
 }

@@ -102,7 +102,6 @@ public class SelectorTagAndLayerCondition : SelectorCondition {
 
     public bool IsInLayerMask(GameObject obj, LayerMask layerMask)
     {
-        int coefficient = 1 << obj.layer;
-        return (layerMask.value & coefficient) != 0;
+        return (layerMask.value & (1 << obj.layer)) != 0;
     }
 }
