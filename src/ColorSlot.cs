@@ -253,7 +253,7 @@ public class ColorSlot : MonoBehaviour {
 		int maxrgb = rgbList [2];
 		int minrgb = rgbList [0];
 		float brightness = (float)maxrgb / 255;
-		float saturation = maxrgb == 0 ? 0 : (float)(maxrgb - minrgb) / (float)maxrgb;
+		float saturation = maxrgb == 0 ? 0 : (float)(maxrgb - minrgb) / maxrgb;
 		float hue = 0;
 		if (maxrgb == minrgb)
 		{
@@ -288,7 +288,7 @@ public class ColorSlot : MonoBehaviour {
 		v = Mathf.Clamp (v, 0, 1);
 		float fR = 0, fG = 0, fB = 0;
 		int i = (int)((h / 60) % 6);
-		float f = (float)h / 60 - i;
+		float f = h / 60 - i;
 
 		float a = v * (1 - s);
 		float b = v * (1 - f * s);
@@ -355,11 +355,11 @@ public class ColorSlot : MonoBehaviour {
 	public void CheckRectTransformPosition(RectTransform targetTransform, Vector3 targetWorldPosition ,Vector3 beginLimit,Vector3 endLimit)
 	{
 		targetTransform.position = targetWorldPosition;
-		Vector3 temP = targetTransform.anchoredPosition;
-		temP.x = Mathf.Clamp (temP.x, beginLimit.x, endLimit.x);
-		temP.y = Mathf.Clamp (temP.y, beginLimit.y, endLimit.y);
-		temP.z = Mathf.Clamp (temP.z, beginLimit.z, endLimit.z);
-		targetTransform.anchoredPosition = temP;
+		Vector3 position = targetTransform.anchoredPosition;
+		position.x = Mathf.Clamp (position.x, beginLimit.x, endLimit.x);
+		position.y = Mathf.Clamp (position.y, beginLimit.y, endLimit.y);
+		position.z = Mathf.Clamp (position.z, beginLimit.z, endLimit.z);
+		targetTransform.anchoredPosition = position;
 	}
 	public void PickColorResult(Color32 result)
 	{
