@@ -12,7 +12,7 @@ public class RemoveAdButton : MonoBehaviour, IPointerUpHandler
         // Greyed out, and clicks are ignored, while the interstitial flag is off.
         if(!ZallalinSDK.Instance().isAdmobInterstitialOpen)
         {
-            GetComponent<Image>().color = new Color(0.5f,0.5f,0.5f,1);
+            GetComponent<Image>().color = Color.grey;
         }
     }
 

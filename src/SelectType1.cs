@@ -41,7 +41,7 @@ public class SelectType1 : PageSelect, IPointerUpHandler, IPointerDownHandler, I
 	Vector2 oldPosition;
 	Vector2 oldAnchoredPosition;
 	int oldPage = 0;
-	Vector2 vec = new Vector2(0, 0);
+	Vector2 vec = Vector2.zero;
 	float screenScale;
 	void Awake()
 	{
