@@ -56,18 +56,16 @@ public class Cover : ZallalinComponent
         Main.Sington();
         UITween.ShowTween("Cover");
 
-        float? mixerVolume = PersistentAudioSettings.MixerVolume;
-        if ((mixerVolume.GetValueOrDefault() == 0f) && mixerVolume.HasValue){
+        if (PersistentAudioSettings.MixerVolume == 0f){
             sound.isOn = false;
         }
 
-        float? musicVolume = PersistentAudioSettings.MusicVolume;
-        if ((musicVolume.GetValueOrDefault() == 0f) && musicVolume.HasValue) {
+        if (PersistentAudioSettings.MusicVolume == 0f) {
             music.isOn = false;
         }
 
         if (Screen.width > 1280){
-            Screen.SetResolution(1280, (int)(1280f / (float)Screen.width * (float)Screen.height), true);
+            Screen.SetResolution(1280, (int)(1280f / Screen.width * Screen.height), true);
         }
 
         CheckFreeModeIsUnlock();
@@ -81,20 +79,20 @@ public class Cover : ZallalinComponent
     {
         if (ison)
         {
-            PersistentAudioSettings.MixerVolume = new float?(1f);
+            PersistentAudioSettings.MixerVolume = 1f;
             return;
         }
-        PersistentAudioSettings.MixerVolume = new float?(0f);
+        PersistentAudioSettings.MixerVolume = 0f;
     }
 
     public void OnMusic(bool ison)
     {
         if (ison)
         {
-            PersistentAudioSettings.MusicVolume = new float?(1f);
+            PersistentAudioSettings.MusicVolume = 1f;
             return;
         }
-        PersistentAudioSettings.MusicVolume = new float?(0f);
+        PersistentAudioSettings.MusicVolume = 0f;
     }
 
     public void OnSetting()

@@ -14,7 +14,7 @@ public class LevelSelect : MonoBehaviour
         var ids = LevelIDManager.Manager.normalLevelIds;
 
         // Page count rounds up, so 25 levels at 10 per page gives 3 pages.
-        var totalPageCount = Mathf.CeilToInt((float)ids.Count / (float)maker.GetPageCountPer());
+        var totalPageCount = Mathf.CeilToInt((float)ids.Count / maker.GetPageCountPer());
         pageSelect.maxPage = totalPageCount;
         pageSelect.nowPage = maker.GetLevelPage(Main.Sington().GetUserData().nowlevel);
         var lists = maker.MakeList(ids.Count);

@@ -63,16 +63,14 @@ public class Main : MonoBehaviour
         // GetUserData must run first, because it fills the data field read inside Substring. Only
         // the last character counts: "car3" gives 2, so a single trailing digit 1 to 9 maps to 0
         // to 8.
-        int temp = int.Parse(GetUserData().nowcar.Substring(data.nowcar.Length - 1)) - 1;
-        return temp;
+        return int.Parse(GetUserData().nowcar.Substring(data.nowcar.Length - 1)) - 1;
     }
 
     public int GetUserTrashmasterIndex()
     {
         string user_Master_Key = GetNowCarData().current_master.Key;
         // Same rule on the trashmaster key: a key ending in "2" gives index 1.
-        int temp = int.Parse(user_Master_Key.Substring(user_Master_Key.Length - 1)) - 1;
-        return temp;
+        return int.Parse(user_Master_Key.Substring(user_Master_Key.Length - 1)) - 1;
     }
 
     public GDEItemData GetItemByKeyString(List<GDEItemData> list, string key)

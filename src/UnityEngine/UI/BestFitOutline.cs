@@ -27,7 +27,7 @@ namespace UnityEngine.UI
             {
                         // Shrinks the outline in step with the font. Example: max size 30; a size
                         // of 29 used gives 1, a size of 15 used gives about 0.52.
-                        bestFitValue = ((float) text.cachedTextGenerator.fontSizeUsedForBestFit) / ((float) (text.resizeTextMaxSize - 1));
+                        bestFitValue = ((float) text.cachedTextGenerator.fontSizeUsedForBestFit) / (text.resizeTextMaxSize - 1);
             }
 
 
