@@ -126,14 +126,14 @@ public class ChangeImage : MonoBehaviour
     /// <summary>
     /// 设置图片激活或者非激活状态，PS：用的时候切记注意激活和非激活图片的赋值
     /// </summary>
-    /// <param name="bol">是否激活 激活图片true 非激活图片false</param>
-    public void SetImage(bool bol)
+    /// <param name="activate">是否激活 激活图片true 非激活图片false</param>
+    public void SetImage(bool activate)
     {
-        if (bol == isActivate)
+        if (activate == isActivate)
         {
             return;
         }
-        if (!bol)
+        if (!activate)
         {
             isActivate = false;
             if (_image)
@@ -159,6 +159,6 @@ public class ChangeImage : MonoBehaviour
             }
         }
         //程序执行的顺序问题，重复给布尔变量赋值，确保数值正确
-        isActivate = bol;
+        isActivate = activate;
     }
 }

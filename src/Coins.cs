@@ -45,7 +45,7 @@ public class Coins : MonoBehaviour {
     {
         string resultString = targetString;
 
-        int temp = 0;
+        int digitCount = 0;
         int dotIndex = targetString.LastIndexOf(".");
 
         if (dotIndex == -1)
@@ -55,11 +55,11 @@ public class Coins : MonoBehaviour {
 
         for (int i = dotIndex - 1; i >= 0; i--)
         {
-            temp++;
+            digitCount++;
 
-            if (temp % targetSeparatedCount == 0 && temp != 0 && i != 0)
+            if (digitCount % targetSeparatedCount == 0 && digitCount != 0 && i != 0)
             {
-                Debug.Log("temp : " + temp.ToString() + " Index : " + i.ToString());
+                Debug.Log("temp : " + digitCount.ToString() + " Index : " + i.ToString());
                 resultString = resultString.Insert(i, targetSeparatedString);
             }
         }

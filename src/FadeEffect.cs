@@ -15,9 +15,9 @@ public class FadeEffect : MonoBehaviour
     {
         if (instance == null)
         {
-            GameObject obj = new GameObject("FadeEffect");
-            DontDestroyOnLoad(obj);
-            instance = obj.AddComponent<FadeEffect>();
+            GameObject fadeObject = new GameObject("FadeEffect");
+            DontDestroyOnLoad(fadeObject);
+            instance = fadeObject.AddComponent<FadeEffect>();
         }
         return instance;
     }

@@ -52,9 +52,9 @@ public class Garage : ZallalinComponent
 
         for (int i = 0; i < keyList.Count; i++)
         {
-            GDECarData datas;
-            GDEDataManager.DataDictionary.TryGetCustom(keyList[i], out datas);
-            cars.Add(datas);
+            GDECarData carData;
+            GDEDataManager.DataDictionary.TryGetCustom(keyList[i], out carData);
+            cars.Add(carData);
         }
 
         for (int j = 0; j < cars.Count; j++)

@@ -60,20 +60,20 @@ public class LevelIDManager : MonoBehaviour
         List<string> keys = Main.Sington().GetKeysBySchema("LevelData");
         for (int j = 0; j < keys.Count; j++)
         {
-            int temp = levelKeyToLevelIndex( keys [j]);
-            GameDataEditor.GDELevelDataData data = Main.Sington().GetNowLevelData(temp);
+            int levelIndex = levelKeyToLevelIndex( keys [j]);
+            GameDataEditor.GDELevelDataData data = Main.Sington().GetNowLevelData(levelIndex);
             if (data.randomLevelFlag)
             {
-                if (!_randomLevelIds.Contains(temp))
+                if (!_randomLevelIds.Contains(levelIndex))
                 {
-                    _randomLevelIds.Add(temp);
+                    _randomLevelIds.Add(levelIndex);
                 }
             }
             else
             {
-                if (!_normalLevelIds.Contains(temp))
+                if (!_normalLevelIds.Contains(levelIndex))
                 {
-                    _normalLevelIds.Add(temp);
+                    _normalLevelIds.Add(levelIndex);
                 }
             }
         }

@@ -75,7 +75,7 @@ public class Main : MonoBehaviour
 
     public GDEItemData GetItemByKeyString(List<GDEItemData> list, string key)
     {
-        GDEItemData temp = null;
+        GDEItemData found = null;
 
         if (list != null)
         {
@@ -85,11 +85,11 @@ public class Main : MonoBehaviour
             {
                 if (list[i].Key == key)
                 {
-                    temp = list[i];
+                    found = list[i];
                 }
             }
         }
-        return temp;
+        return found;
     }
 
     void Update()
@@ -122,10 +122,10 @@ public class Main : MonoBehaviour
         // Created on first use and kept across scene loads by DontDestroyOnLoad.
         if(_sington==null)
         {
-            GameObject obj = new GameObject();
-            obj.name = "Main";
-            DontDestroyOnLoad(obj);
-            _sington = obj.AddComponent<Main>();
+            GameObject mainObject = new GameObject();
+            mainObject.name = "Main";
+            DontDestroyOnLoad(mainObject);
+            _sington = mainObject.AddComponent<Main>();
             return _sington;
         }
         return _sington;

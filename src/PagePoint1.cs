@@ -40,12 +40,12 @@ public class PagePoint1 : MonoBehaviour
         // SetNativeSize in FreashPoint.
         for (int i = 0; i < selector.maxPage; i++)
         {
-            GameObject temp = new GameObject();
-            temp.AddComponent<Image>().rectTransform.sizeDelta = Vector2.zero;
-            temp.name = "point" + i;
-            temp.transform.SetParent(transform);
-            temp.transform.localScale = Vector3.one;
-            points.Add(temp.GetComponent<Image>());
+            GameObject point = new GameObject();
+            point.AddComponent<Image>().rectTransform.sizeDelta = Vector2.zero;
+            point.name = "point" + i;
+            point.transform.SetParent(transform);
+            point.transform.localScale = Vector3.one;
+            points.Add(point.GetComponent<Image>());
         }
         FreashPosition();
     }

@@ -41,7 +41,7 @@ public class SelectType1 : PageSelect, IPointerUpHandler, IPointerDownHandler, I
 	Vector2 oldPosition;
 	Vector2 oldAnchoredPosition;
 	int oldPage = 0;
-	Vector2 vec = Vector2.zero;
+	Vector2 lastDragDelta = Vector2.zero;
 	float screenScale;
 	void Awake()
 	{
@@ -78,22 +78,22 @@ public class SelectType1 : PageSelect, IPointerUpHandler, IPointerDownHandler, I
 		{
 			// Uses only the last frame's delta: a quick swipe right or up goes back a page, a
 			// quick swipe left or down goes forward.
-			if (vec.x > movePageByDragSpeed)
+			if (lastDragDelta.x > movePageByDragSpeed)
 			{
 				nowPage--;
 			}	
-			if (vec.x < -movePageByDragSpeed)
+			if (lastDragDelta.x < -movePageByDragSpeed)
 			{
 				nowPage++;
 			}	
 		}
 		if (moveY)
 		{
-			if (vec.y > movePageByDragSpeed)
+			if (lastDragDelta.y > movePageByDragSpeed)
 			{
 				nowPage--;
 			}	
-			if (vec.y < -movePageByDragSpeed)
+			if (lastDragDelta.y < -movePageByDragSpeed)
 			{
 				nowPage++;
 			}	
@@ -176,7 +176,7 @@ public class SelectType1 : PageSelect, IPointerUpHandler, IPointerDownHandler, I
 		}
 		draging = eventData.dragging;
 		// Stored for the flick check in OnEndDrag.
-		vec = eventData.delta;
+		lastDragDelta = eventData.delta;
 	}
 	#endregion
 
