@@ -25,14 +25,14 @@ public class DailyBonusCtrl : MonoBehaviour {
 
     void FreashData()
     {
-        int n = PlayerPrefs.GetInt("DailyBouns", -1);
+        int dayIndex = PlayerPrefs.GetInt("DailyBouns", -1);
         int day = PlayerPrefs.GetInt("NowDay", 0);
         if (System.DateTime.Now.DayOfYear != day)
         {
             //连续五天奖品领完 重置
-            if (n==days - 1)
+            if (dayIndex==days - 1)
             {
-                n = -1;
+                dayIndex = -1;
                 PlayerPrefs.SetInt("DailyBouns", -1);
             }
 
@@ -41,25 +41,25 @@ public class DailyBonusCtrl : MonoBehaviour {
             {
 
                 PlayerPrefs.SetInt("NowDay", System.DateTime.Now.DayOfYear);
-                n += 1;
-                PlayerPrefs.SetInt("DailyBouns", n);
+                dayIndex += 1;
+                PlayerPrefs.SetInt("DailyBouns", dayIndex);
             }
             else
             {
-                n = 0;
-                PlayerPrefs.SetInt("DailyBouns", n);
+                dayIndex = 0;
+                PlayerPrefs.SetInt("DailyBouns", dayIndex);
                 PlayerPrefs.SetInt("NowDay", System.DateTime.Now.DayOfYear);
                 
             }
 
             for (int i = 0; i < list.Length; i++)
             {
-                if (i < n)
+                if (i < dayIndex)
                 {                    
                     list[i].SetToHasGet();
                 }
             }
-			list[n].ShowAnimate();
+			list[dayIndex].ShowAnimate();
             closeButton.SetActive(false);
             Invoke("ShowCloseButton", 1);
         }
@@ -67,7 +67,7 @@ public class DailyBonusCtrl : MonoBehaviour {
         {
             for (int i = 0; i < list.Length; i++)
             {
-                if (i <= n)
+                if (i <= dayIndex)
                 {
                     list[i].SetToHasGet();
                 }
@@ -82,7 +82,6 @@ public class DailyBonusCtrl : MonoBehaviour {
 
     public static bool IsGot()
     {
-        int n = PlayerPrefs.GetInt("DailyBouns", -1);
         int day = PlayerPrefs.GetInt("NowDay", 0);
         if (System.DateTime.Now.DayOfYear == day)
         {

@@ -34,13 +34,11 @@ public class ModeInfo : MonoBehaviour {
     }
 
     public Vector3 oldCarPosition() {
-        Vector3 v3 = new Vector3(PlayerPrefs.GetFloat(carPosition_X) ,PlayerPrefs.GetFloat(carPosition_Y) , PlayerPrefs.GetFloat(carPosition_Z) );
-        return v3;
+        return new Vector3(PlayerPrefs.GetFloat(carPosition_X) ,PlayerPrefs.GetFloat(carPosition_Y) , PlayerPrefs.GetFloat(carPosition_Z) );
     }
 
     public Vector3 oldCarAngle() {
-        Vector3 v3 = new Vector3(PlayerPrefs.GetFloat(carAngle_X), PlayerPrefs.GetFloat(carAngle_Y), PlayerPrefs.GetFloat(carAngle_Z));
-        return v3;
+        return new Vector3(PlayerPrefs.GetFloat(carAngle_X), PlayerPrefs.GetFloat(carAngle_Y), PlayerPrefs.GetFloat(carAngle_Z));
     }
 
     // Use this for initialization
