@@ -63,21 +63,19 @@ public class Main : MonoBehaviour
         // GetUserData must run first, because it fills the data field read inside Substring. Only
         // the last character counts: "car3" gives 2, so a single trailing digit 1 to 9 maps to 0
         // to 8.
-        int temp = int.Parse(GetUserData().nowcar.Substring(data.nowcar.Length - 1)) - 1;
-        return temp;
+        return int.Parse(GetUserData().nowcar.Substring(data.nowcar.Length - 1)) - 1;
     }
 
     public int GetUserTrashmasterIndex()
     {
         string user_Master_Key = GetNowCarData().current_master.Key;
         // Same rule on the trashmaster key: a key ending in "2" gives index 1.
-        int temp = int.Parse(user_Master_Key.Substring(user_Master_Key.Length - 1)) - 1;
-        return temp;
+        return int.Parse(user_Master_Key.Substring(user_Master_Key.Length - 1)) - 1;
     }
 
     public GDEItemData GetItemByKeyString(List<GDEItemData> list, string key)
     {
-        GDEItemData temp = null;
+        GDEItemData found = null;
 
         if (list != null)
         {
@@ -87,11 +85,11 @@ public class Main : MonoBehaviour
             {
                 if (list[i].Key == key)
                 {
-                    temp = list[i];
+                    found = list[i];
                 }
             }
         }
-        return temp;
+        return found;
     }
 
     void Update()
@@ -124,10 +122,10 @@ public class Main : MonoBehaviour
         // Created on first use and kept across scene loads by DontDestroyOnLoad.
         if(_sington==null)
         {
-            GameObject obj = new GameObject();
-            obj.name = "Main";
-            DontDestroyOnLoad(obj);
-            _sington = obj.AddComponent<Main>();
+            GameObject mainObject = new GameObject();
+            mainObject.name = "Main";
+            DontDestroyOnLoad(mainObject);
+            _sington = mainObject.AddComponent<Main>();
             return _sington;
         }
         return _sington;
