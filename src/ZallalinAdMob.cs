@@ -33,20 +33,20 @@ public class ZallalinAdMob : ZallalinComponent {
 
         if (showCount.Length > 0)
         {
-            int time = PlayerPrefs.GetInt(AdMobId + saveKey + "Timse", 0);
-            int tempindex = PlayerPrefs.GetInt(AdMobId + saveKey + "Index", 0);
+            int times = PlayerPrefs.GetInt(AdMobId + saveKey + "Timse", 0);
+            int index = PlayerPrefs.GetInt(AdMobId + saveKey + "Index", 0);
 
-            if (time >= showCount[tempindex])
+            if (times >= showCount[index])
             {
                 PlayerPrefs.SetInt(AdMobId + saveKey + "Timse", 0);
 
-                if (showCount.Length > tempindex + 1)
-                    PlayerPrefs.SetInt(AdMobId + saveKey + "Index", tempindex+1);
+                if (showCount.Length > index + 1)
+                    PlayerPrefs.SetInt(AdMobId + saveKey + "Index", index+1);
             }
             else
             {
-                time++;
-                PlayerPrefs.SetInt(AdMobId + saveKey + "Timse", time);
+                times++;
+                PlayerPrefs.SetInt(AdMobId + saveKey + "Timse", times);
 
                 return;
             }

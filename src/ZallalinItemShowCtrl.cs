@@ -22,9 +22,9 @@ public class ZallalinItemShowCtrl : MonoBehaviour {
         }
         if (showCount.Length > 0)
         {
-            int n = PlayerPrefs.GetInt(saveKey + "Timse", 0);
+            int times = PlayerPrefs.GetInt(saveKey + "Timse", 0);
             int index = PlayerPrefs.GetInt(saveKey + "Index", 0);
-            if (n >= showCount[index])
+            if (times >= showCount[index])
             {
                 PlayerPrefs.SetInt(saveKey + "Timse", 0);
                 if (showCount.Length > index + 1) //如果还在范围内
@@ -34,8 +34,8 @@ public class ZallalinItemShowCtrl : MonoBehaviour {
             }
             else
             {
-                n++;
-                PlayerPrefs.SetInt(saveKey + "Timse", n);
+                times++;
+                PlayerPrefs.SetInt(saveKey + "Timse", times);
                 transform.localScale = Vector3.zero;
                 return;
 

@@ -38,20 +38,20 @@ public class houseadnew : ZallalinComponent {
         }
         if (showCount.Length > 0)
         {
-            int _timse = PlayerPrefs.GetInt(bannerid + saveKey + "Timse", 0);
-            int _index = PlayerPrefs.GetInt(bannerid + saveKey + "Index", 0);
-            if (_timse >= showCount[_index])
+            int times = PlayerPrefs.GetInt(bannerid + saveKey + "Timse", 0);
+            int index = PlayerPrefs.GetInt(bannerid + saveKey + "Index", 0);
+            if (times >= showCount[index])
             {
                 PlayerPrefs.SetInt(bannerid + saveKey + "Timse", 0);
-                if (showCount.Length > (_index + 1))
+                if (showCount.Length > (index + 1))
                 {
-                    PlayerPrefs.SetInt(bannerid + saveKey + "Index", _index + 1);
+                    PlayerPrefs.SetInt(bannerid + saveKey + "Index", index + 1);
                 }
             }
             else
             {
-                _timse++;
-                PlayerPrefs.SetInt(bannerid + saveKey + "Timse", _timse);
+                times++;
+                PlayerPrefs.SetInt(bannerid + saveKey + "Timse", times);
                 transform.localScale = Vector3.zero;
                 return;
             }
@@ -74,17 +74,17 @@ public class houseadnew : ZallalinComponent {
         print(" loadhttp://" + serviceUrl + "/md.request.php?s=" + bannerid + "&o=YOUR_AD_OWNER_ID&rt=android_app&u=Mozilla&o2=null&t=0&connection_type=null&listads=&c.mraid=1&sdk=banner&u_wv=MozillaAndroid");
         WWW www = new WWW("http://" + serviceUrl + "/md.request.php?s=" + bannerid + "&o=YOUR_AD_OWNER_ID&rt=android_app&u=Mozilla&o2=null&t=0&connection_type=null&listads=&c.mraid=1&sdk=banner&u_wv=MozillaAndroid");
         yield return www;
-        string[] arr = string.IsNullOrEmpty(www.error) ? www.text.Split(new string[] { "-vg-" }, System.StringSplitOptions.None) : new string[0];
-        if (arr.Length < 3)
+        string[] parts = string.IsNullOrEmpty(www.error) ? www.text.Split(new string[] { "-vg-" }, System.StringSplitOptions.None) : new string[0];
+        if (parts.Length < 3)
         {
             GetComponent<Image>().sprite = null;
             Debug.LogError("house ad Error:" + www.error);
             www.Dispose();
             yield break;
         }
-        bannerurl = arr[1].ToString();
+        bannerurl = parts[1].ToString();
         www.Dispose();
-        www = new WWW(arr[2].ToString());
+        www = new WWW(parts[2].ToString());
         bannerimg = new Texture2D(300, 250, TextureFormat.RGB24, false);
         yield return www;
         if (string.IsNullOrEmpty(www.error))
@@ -116,11 +116,11 @@ public class houseadnew : ZallalinComponent {
 
     IEnumerator makeclick()
     {
-        WWW _www = new WWW(bannerurl + "&givelink=1");
-        yield return _www;
-        if (string.IsNullOrEmpty(_www.error) && !string.IsNullOrEmpty(_www.text))
-            Application.OpenURL(_www.text);
-        _www.Dispose();
+        WWW www = new WWW(bannerurl + "&givelink=1");
+        yield return www;
+        if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
+            Application.OpenURL(www.text);
+        www.Dispose();
         yield break;
     }
 }
