@@ -45,8 +45,8 @@ public class ZallalinBannarTest : MonoBehaviour {
     {
         try
         {
-            AdmobAd.AdLayout changeAdType = (AdmobAd.AdLayout)Enum.Parse(typeof(AdmobAd.AdLayout), changeItem.Value);
-            admobBannerLoader.adLayoutPosition = changeAdType;
+            AdmobAd.AdLayout changeLayout = (AdmobAd.AdLayout)Enum.Parse(typeof(AdmobAd.AdLayout), changeItem.Value);
+            admobBannerLoader.adLayoutPosition = changeLayout;
             admobBannerLoader.LoadBannerAd();
         }
         catch(Exception e)

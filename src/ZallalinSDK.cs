@@ -32,7 +32,7 @@ public class ZallalinSDK : MonoBehaviour
         gameObject.name = typeof(ZallalinSDK).ToString();
     }
 
-    public void change_priority(int num)
+    public void change_priority(int priority)
     {
         try
         {
@@ -41,8 +41,8 @@ public class ZallalinSDK : MonoBehaviour
                 Debug.LogError("Ads Handler is Null!");
                 return;
             }
-            AdsHandler.Instance.change_priority(num);
-            Debug.Log("change_priority to :" + num);
+            AdsHandler.Instance.change_priority(priority);
+            Debug.Log("change_priority to :" + priority);
         }
         catch
         {
@@ -328,9 +328,9 @@ public class ZallalinSDK : MonoBehaviour
             }
             else
             {
-                GameObject obj = new GameObject();
-                obj.AddComponent<ZallalinSDK>();
-                instance = obj.GetComponent<ZallalinSDK>();
+                GameObject sdkObject = new GameObject();
+                sdkObject.AddComponent<ZallalinSDK>();
+                instance = sdkObject.GetComponent<ZallalinSDK>();
             }
             instance.name = "ZallalinSDK";
             return instance;
@@ -343,13 +343,13 @@ public class ZallalinSDK : MonoBehaviour
     //this method use for lock & unlock ads banner
     bool CheckIsLockBanner()
     {
-        bool flag = false;
+        bool locked = false;
         ClearNullLockBannerItems();
         if (lockBannerItems.Count > 0)
         {
-            flag = true;
+            locked = true;
         }
-        return flag;
+        return locked;
     }
 
     void ClearNullLockBannerItems()

@@ -106,7 +106,7 @@ namespace MobileScreenshot
 
 	    public bool ShowWithCheck(ScreenshotData data)
 		{
-			var flag = false;
+			var shown = false;
             if (browerButton == null) {
                 browerButton = MobileScreenshotBrowerButton.Instance();
 		    }
@@ -126,7 +126,7 @@ namespace MobileScreenshot
 				
 				intervalLeft = autoHideShowDuration;
 
-			    flag = true;
+			    shown = true;
 
                 if (autoHide) {
                     intervalLeft *= 2;
@@ -137,7 +137,7 @@ namespace MobileScreenshot
                 }
 			}
 
-		    return flag;
+		    return shown;
 		}
 
 		public void Hide(bool withoutTween = false) {

@@ -259,16 +259,16 @@ namespace MobileScreenshot
 
         public bool CheckPreloadScreenshotFlag(List<MobileScreenshotElement> preloadList, ScreenshotData data)
         {
-            bool flag = false;
+            bool preloaded = false;
             for (int i = 0; i < preloadList.Count; i++)
             {
                 if (preloadList[i].data == data)
                 {
-                    flag = true;
+                    preloaded = true;
                     break;
                 }
             }
-            return flag;
+            return preloaded;
         }
 
         public void Hide()
