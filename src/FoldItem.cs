@@ -122,7 +122,7 @@ using DG.Tweening.Core;
                     Button itemButton;
                     if (itemButtons.Count <= i)
                     {
-                        itemButton = GameObject.Instantiate(itemPrefab) as Button;
+                        itemButton = GameObject.Instantiate(itemPrefab);
                         itemButton.transform.parent = itemButtonRoot;
                         itemButton.transform.localScale = itemPrefab.transform.localScale;
                         itemButtons.Add(itemButton);

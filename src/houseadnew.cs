@@ -82,9 +82,9 @@ public class houseadnew : ZallalinComponent {
             www.Dispose();
             yield break;
         }
-        bannerurl = parts[1].ToString();
+        bannerurl = parts[1];
         www.Dispose();
-        www = new WWW(parts[2].ToString());
+        www = new WWW(parts[2]);
         bannerimg = new Texture2D(300, 250, TextureFormat.RGB24, false);
         yield return www;
         if (string.IsNullOrEmpty(www.error))

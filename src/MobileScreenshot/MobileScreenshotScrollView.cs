@@ -300,7 +300,7 @@ namespace MobileScreenshot
                 string format = "D" + (preLoadCountInSidee * 2 + 1).ToString().Length;
                 for (int i = 0; i <= preLoadCountInSidee * 2; i++)
                 {
-                    MobileScreenshotElement element = (MobileScreenshotElement)Instantiate(elementPrefab, elementPrefab.transform.position, elementPrefab.transform.rotation);
+                    MobileScreenshotElement element = Instantiate(elementPrefab, elementPrefab.transform.position, elementPrefab.transform.rotation);
                     element.gameObject.SetActive(true);
                     element.transform.parent = elementPrefab.transform.parent;
                     element.transform.localPosition = Vector3.right * i * pageDistance;
