@@ -31,7 +31,7 @@ using DG.Tweening.Core;
 
         public UnityEvent ValueChangeEvent = new UnityEvent();
         Vector3 foldScale = new Vector3(1, 0, 1);
-        Vector3 unfoldScale = new Vector3(1, 1, 1);
+        Vector3 unfoldScale = Vector3.one;
         public bool foldFlag = true;
         public string Value
         {
@@ -262,7 +262,7 @@ using DG.Tweening.Core;
             {
                 DOTween.Kill(canvas, false);
                 float tartgetAlpha = (flag) ? 0 : 1;
-                canvas.DOFade(tartgetAlpha,Mathf.Abs(canvas.alpha- tartgetAlpha)*0.5f);
+                canvas.DOFade(tartgetAlpha,Mathf.Abs(canvas.alpha- tartgetAlpha)*foldTweenTime);
             }
         }
     

@@ -90,7 +90,7 @@ public class houseadnew : ZallalinComponent {
         if (string.IsNullOrEmpty(www.error))
         {
             www.LoadImageIntoTexture(bannerimg);
-            GetComponent<Image>().color = new Color(1, 1, 1, 1);
+            GetComponent<Image>().color = Color.white;
             Sprite adsprite = null;
             adsprite = Sprite.Create(www.texture, new Rect(0, 0, 300, 250), new Vector2(0.5f, 0.5f));
             GetComponent<Image>().sprite = adsprite;
