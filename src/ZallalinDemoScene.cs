@@ -88,8 +88,7 @@ public class ZallalinDemoScene : MonoBehaviour
     }
     public string GetAdsInfos()
     {
-        string infos = "Priority_Ad( 1 Admob , 2 UnityAds , 3 Own Ad):"+AdsHandler.Priority_Ad + "\nAdmob ID: " + vg_interstitial.admobAdsid + "\nUnity Id " + vg_interstitial.unityAdsid;
-        return infos;
+        return "Priority_Ad( 1 Admob , 2 UnityAds , 3 Own Ad):"+AdsHandler.Priority_Ad + "\nAdmob ID: " + vg_interstitial.admobAdsid + "\nUnity Id " + vg_interstitial.unityAdsid;
     }
     public void change_priority(int priority)
     {

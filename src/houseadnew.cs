@@ -91,8 +91,7 @@ public class houseadnew : ZallalinComponent {
         {
             www.LoadImageIntoTexture(bannerimg);
             GetComponent<Image>().color = Color.white;
-            Sprite adsprite = null;
-            adsprite = Sprite.Create(www.texture, new Rect(0, 0, 300, 250), new Vector2(0.5f, 0.5f));
+            Sprite adsprite = Sprite.Create(www.texture, new Rect(0, 0, 300, 250), new Vector2(0.5f, 0.5f));
             GetComponent<Image>().sprite = adsprite;
             GetComponent<Image>().enabled = true;
             www.Dispose();

@@ -312,8 +312,7 @@ namespace MobileScreenshot
                 prefix += FolderSeparatedStr(prefix);
             }
 
-            string prefixHead = prefix + RemoveInvlidFileNameChar(Application.productName) + FolderSeparatedStr(prefix);
-            return prefixHead;
+            return prefix + RemoveInvlidFileNameChar(Application.productName) + FolderSeparatedStr(prefix);
         }
 
         public static string RemoveInvlidFileNameChar(string filename)
