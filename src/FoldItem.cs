@@ -251,17 +251,17 @@ using DG.Tweening.Core;
         {            
             ToggleFold(!foldFlag);
         }
-        public void ToggleFold(bool flag)
+        public void ToggleFold(bool fold)
         {
-            foldFlag = flag;
+            foldFlag = fold;
             DOTween.Kill(itemButtonRoot, false);           
-            Vector3 targetScale = (flag) ? foldScale : unfoldScale;
+            Vector3 targetScale = (fold) ? foldScale : unfoldScale;
             itemButtonRoot.DOScale(targetScale, (itemButtonRoot.localScale - targetScale).magnitude * foldTweenTime);
             CanvasGroup canvas = itemButtonRoot.GetComponent<CanvasGroup>();
             if (canvas != null)
             {
                 DOTween.Kill(canvas, false);
-                float tartgetAlpha = (flag) ? 0 : 1;
+                float tartgetAlpha = (fold) ? 0 : 1;
                 canvas.DOFade(tartgetAlpha,Mathf.Abs(canvas.alpha- tartgetAlpha)*foldTweenTime);
             }
         }

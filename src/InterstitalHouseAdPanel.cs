@@ -63,10 +63,10 @@ public class InterstitalHouseAdPanel : AnalyticsEvent
         instance.ShowNewGamesPanel(actionAfterClose ,showMoreGamesWhileNoReady, showPublisherPage);
     }
 
-    private void TogglePanel(bool flag)
+    private void TogglePanel(bool show)
     {
         initHide = false;
-        ToggleOjectActive(itemRoot, flag);
+        ToggleOjectActive(itemRoot, show);
     }
 
 
@@ -139,7 +139,7 @@ public class InterstitalHouseAdPanel : AnalyticsEvent
     #region 功能方法
 
 
-    public static void ToggleOjectActive(List<GameObject> list, bool flag)
+    public static void ToggleOjectActive(List<GameObject> list, bool active)
     {
 
         if (list == null)
@@ -149,15 +149,15 @@ public class InterstitalHouseAdPanel : AnalyticsEvent
 
         for (int i = 0; i < list.Count; i++)
         {
-            ToggleOjectActive(list[i], flag);
+            ToggleOjectActive(list[i], active);
         }
     }
 
-    public static void ToggleOjectActive(GameObject obj, bool flag)
+    public static void ToggleOjectActive(GameObject item, bool active)
     {
-        if (obj != null && obj.activeSelf != flag)
+        if (item != null && item.activeSelf != active)
         {
-            obj.SetActive(flag);
+            item.SetActive(active);
         }
 
     }
