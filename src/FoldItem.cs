@@ -31,7 +31,7 @@ using DG.Tweening.Core;
 
         public UnityEvent ValueChangeEvent = new UnityEvent();
         Vector3 foldScale = new Vector3(1, 0, 1);
-        Vector3 unfoldScale = new Vector3(1, 1, 1);
+        Vector3 unfoldScale = Vector3.one;
         public bool foldFlag = true;
         public string Value
         {
@@ -122,7 +122,7 @@ using DG.Tweening.Core;
                     Button itemButton;
                     if (itemButtons.Count <= i)
                     {
-                        itemButton = GameObject.Instantiate(itemPrefab) as Button;
+                        itemButton = GameObject.Instantiate(itemPrefab);
                         itemButton.transform.parent = itemButtonRoot;
                         itemButton.transform.localScale = itemPrefab.transform.localScale;
                         itemButtons.Add(itemButton);
@@ -251,18 +251,18 @@ using DG.Tweening.Core;
         {            
             ToggleFold(!foldFlag);
         }
-        public void ToggleFold(bool flag)
+        public void ToggleFold(bool fold)
         {
-            foldFlag = flag;
+            foldFlag = fold;
             DOTween.Kill(itemButtonRoot, false);           
-            Vector3 targetScale = (flag) ? foldScale : unfoldScale;
+            Vector3 targetScale = (fold) ? foldScale : unfoldScale;
             itemButtonRoot.DOScale(targetScale, (itemButtonRoot.localScale - targetScale).magnitude * foldTweenTime);
             CanvasGroup canvas = itemButtonRoot.GetComponent<CanvasGroup>();
             if (canvas != null)
             {
                 DOTween.Kill(canvas, false);
-                float tartgetAlpha = (flag) ? 0 : 1;
-                canvas.DOFade(tartgetAlpha,Mathf.Abs(canvas.alpha- tartgetAlpha)*0.5f);
+                float tartgetAlpha = (fold) ? 0 : 1;
+                canvas.DOFade(tartgetAlpha,Mathf.Abs(canvas.alpha- tartgetAlpha)*foldTweenTime);
             }
         }
     

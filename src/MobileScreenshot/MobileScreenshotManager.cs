@@ -259,16 +259,16 @@ namespace MobileScreenshot
 
         public bool CheckPreloadScreenshotFlag(List<MobileScreenshotElement> preloadList, ScreenshotData data)
         {
-            bool flag = false;
+            bool preloaded = false;
             for (int i = 0; i < preloadList.Count; i++)
             {
                 if (preloadList[i].data == data)
                 {
-                    flag = true;
+                    preloaded = true;
                     break;
                 }
             }
-            return flag;
+            return preloaded;
         }
 
         public void Hide()
@@ -312,8 +312,7 @@ namespace MobileScreenshot
                 prefix += FolderSeparatedStr(prefix);
             }
 
-            string prefixHead = prefix + RemoveInvlidFileNameChar(Application.productName) + FolderSeparatedStr(prefix);
-            return prefixHead;
+            return prefix + RemoveInvlidFileNameChar(Application.productName) + FolderSeparatedStr(prefix);
         }
 
         public static string RemoveInvlidFileNameChar(string filename)
