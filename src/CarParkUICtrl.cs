@@ -130,9 +130,9 @@ public class CarParkUICtrl : MonoBehaviour
 
     private void FreashTime()
     {
-        int num = (int)(gameRule.time / 60f);
-        int num2 = (int)(gameRule.time - (num * 60));
-        gameTimeText.text = num.ToString("00") + ":" + num2.ToString("00");
+        int minutes = (int)(gameRule.time / 60f);
+        int seconds = (int)(gameRule.time - (minutes * 60));
+        gameTimeText.text = minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 
     public bool ToggleClearTrashToggle(bool showFlag)
@@ -146,8 +146,8 @@ public class CarParkUICtrl : MonoBehaviour
 
     public string GetTimeString(float mtime)
     {
-        int num = (int)(mtime / 60f);
-        int num2 = (int)(mtime - (num * 60));
-        return num.ToString("00") + ":" + num2.ToString("00");
+        int minutes = (int)(mtime / 60f);
+        int seconds = (int)(mtime - (minutes * 60));
+        return minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 }
