@@ -41,7 +41,7 @@ public class AnimatorIKControl : MonoBehaviour {
         ToggleTargetTransformRender(true);
     }
 
-    void ToggleTargetTransformRender(bool flag)
+    void ToggleTargetTransformRender(bool enable)
     {
         for(int i = 0; i < iKConfigures.Count; i++)
         {
@@ -50,7 +50,7 @@ public class AnimatorIKControl : MonoBehaviour {
                 MeshRenderer render = iKConfigures[i].targetTransform.GetComponent<MeshRenderer>();
                 if(render != null)
                 {
-                    render.enabled = flag;
+                    render.enabled = enable;
                 }
             }
         }
@@ -97,40 +97,40 @@ public class AnimatorIKControl : MonoBehaviour {
         }
     }
 
-    public void SetIkControlWeight(float targetHeigh)
+    public void SetIkControlWeight(float targetWeight)
     {
         for(int i = 0; i < iKConfigures.Count; i++)
         {
-            iKConfigures[i].weight = targetHeigh;
+            iKConfigures[i].weight = targetWeight;
         }
     }
 
-    public void SetTargetIkControlWeight(AvatarIKGoal targetIk, float targetHeigh)
+    public void SetTargetIkControlWeight(AvatarIKGoal targetIk, float targetWeight)
     {
         for(int i = 0; i < iKConfigures.Count; i++)
         {
             if(iKConfigures[i].targetIk == targetIk)
             {
-                iKConfigures[i].weight = targetHeigh;
+                iKConfigures[i].weight = targetWeight;
             }
         }
     }
 
-    public void SetIkHintControlWeight(float targetHeigh)
+    public void SetIkHintControlWeight(float targetWeight)
     {
         for(int i = 0; i < iKHintConfigures.Count; i++)
         {
-            iKHintConfigures[i].weight = targetHeigh;
+            iKHintConfigures[i].weight = targetWeight;
         }
     }
 
-    public void SetTargetIkHintControlWeight(AvatarIKHint targetIkHint, float targetHeigh)
+    public void SetTargetIkHintControlWeight(AvatarIKHint targetIkHint, float targetWeight)
     {
         for(int i = 0; i < iKHintConfigures.Count; i++)
         {
             if(iKHintConfigures[i].targetIkHint == targetIkHint)
             {
-                iKHintConfigures[i].weight = targetHeigh;
+                iKHintConfigures[i].weight = targetWeight;
             }
         }
     }

@@ -47,35 +47,35 @@ public class DisableComponent : MonoBehaviour
     /// <summary>
     /// Null entries, such as destroyed or unassigned slots, are skipped rather than throwing.
     /// </summary>
-    public void ToggleComponent(Behaviour[] array, bool flag)
+    public void ToggleComponent(Behaviour[] components, bool enable)
     {
-        for (int j = 0; j < array.Length; j++)
+        for (int j = 0; j < components.Length; j++)
         {
-            if (array[j] != null)
+            if (components[j] != null)
             {
-                array [j].enabled = flag;
+                components [j].enabled = enable;
             }
         }
     }
 
-    public void ToggleComponent(Renderer[] array, bool flag)
+    public void ToggleComponent(Renderer[] components, bool enable)
     {
-        for (int j = 0; j < array.Length; j++)
+        for (int j = 0; j < components.Length; j++)
         {
-            if (array[j] != null)
+            if (components[j] != null)
             {
-                array [j].enabled = flag;
+                components [j].enabled = enable;
             }
         }
     }
 
-    public void ToggleComponent(Collider[] array, bool flag)
+    public void ToggleComponent(Collider[] components, bool enable)
     {
-        for (int j = 0; j < array.Length; j++)
+        for (int j = 0; j < components.Length; j++)
         {
-            if (array[j] != null)
+            if (components[j] != null)
             {
-                array [j].enabled = flag;
+                components [j].enabled = enable;
             }
         }
     }
