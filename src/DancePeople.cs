@@ -51,10 +51,10 @@ public class DancePeople : MonoBehaviour
             return;
         }
 
-        Quaternion quaternion = transform.rotation;
+        Quaternion oldRotation = transform.rotation;
         transform.forward = walkPoints[nowPoint].position - transform.position;
         Vector3 euler = new Vector3(0f, transform.eulerAngles.y, 0f);
-        transform.rotation = quaternion;
+        transform.rotation = oldRotation;
         transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(euler), 300f * Time.deltaTime);
         transform.Translate(0f, 0f, 1f * Time.deltaTime);
 
