@@ -364,7 +364,7 @@ public class CarParkGameRule : MonoBehaviour
 
         if (GoogleAnalyticsV4.instance)
         {
-            GoogleAnalyticsV4.instance.LogEvent("PlayLevel", "EndlessMode", "money", (long)0);
+            GoogleAnalyticsV4.instance.LogEvent("PlayLevel", "EndlessMode", "money", 0);
         }
     }
 
@@ -492,7 +492,7 @@ public class CarParkGameRule : MonoBehaviour
 
         if (GoogleAnalyticsV4.instance)
         {
-            GoogleAnalyticsV4.instance.LogEvent("PlayLevel", "Level" + level, "money", (long)0);
+            GoogleAnalyticsV4.instance.LogEvent("PlayLevel", "Level" + level, "money", 0);
         }
     }
 
@@ -799,7 +799,7 @@ public class CarParkGameRule : MonoBehaviour
         }
 
         //检查是否解锁无限模式 解锁时写入通知消息
-        if (ModeInfo.GetSington().NowStarNumber() >= (int)Main.Sington().GetUserData().unlockStarsNumber && PlayerPrefs.GetInt(ModeInfo.GetSington().HaveEnteredFreeMode) == 0)
+        if (ModeInfo.GetSington().NowStarNumber() >= Main.Sington().GetUserData().unlockStarsNumber && PlayerPrefs.GetInt(ModeInfo.GetSington().HaveEnteredFreeMode) == 0)
         {
             FreeModHit.ShowHit("ENDLESS MODE  has been unlocked !!!");
         }

@@ -86,7 +86,7 @@ public class HydraulicItem : JointItem {
             {
                 // Points the chosen axis from root toward target, flipped when actionDirection is
                 // negative. Root copies it so both lie on the same line.
-                itemSupportTarget.right = (itemSupportTarget.position - itemSupportRoot.position) * (float)actionDirection;
+                itemSupportTarget.right = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
                 itemSupportRoot.right = itemSupportTarget.right;
                 // Each recompute assigns the axis afresh before this extra turn about it, so the
                 // adjustment never accumulates.
@@ -98,7 +98,7 @@ public class HydraulicItem : JointItem {
             }
             else if (yAxis)
             {
-                itemSupportTarget.up = (itemSupportTarget.position - itemSupportRoot.position) * (float)actionDirection;
+                itemSupportTarget.up = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
                 itemSupportRoot.up = itemSupportTarget.up;
                 if (rotationAdjust)
                 {
@@ -108,7 +108,7 @@ public class HydraulicItem : JointItem {
             }
             else if (zAxis)
             {
-                itemSupportTarget.forward = (itemSupportTarget.position - itemSupportRoot.position) * (float)actionDirection;
+                itemSupportTarget.forward = (itemSupportTarget.position - itemSupportRoot.position) * actionDirection;
                 itemSupportRoot.forward = itemSupportTarget.forward;
                 if (rotationAdjust)
                 {

@@ -78,21 +78,21 @@ public class MissionInfo : MonoBehaviour
 
         //Init value
         missionEndValue = missionCurrentValue = 0;
-        missionTargetValue = (float)levelData.targetTrashWeight;
+        missionTargetValue = levelData.targetTrashWeight;
         // The bar's fill range excludes the weight the truck starts with. With target 100 and
         // initLeftWeight 20, that is 80.
-        missionMaxFillValue = (float)(levelData.targetTrashWeight - levelData.initLeftWeight);
+        missionMaxFillValue = levelData.targetTrashWeight - levelData.initLeftWeight;
         // The mission count is the target weight with its fraction dropped.
         InitTotalMissionCount((int)missionTargetValue);
-        missionImageSlot.Init((float)levelData.targetTrashWeight,(float)levelData.targetTrashWeight);
+        missionImageSlot.Init(levelData.targetTrashWeight,levelData.targetTrashWeight);
 
         trashmasterFullCapacityValue = carData.current_master.fullCapacity;
         trashMasterImageSlot.Init(carData.current_master.maxfullCapacity, trashmasterFullCapacityValue);
         // The truck begins the level already carrying initLeftWeight.
-        trashmasterEndTrashWeightValue = trashmasterCurrentTrashWeightValue = (float)levelData.initLeftWeight;
+        trashmasterEndTrashWeightValue = trashmasterCurrentTrashWeightValue = levelData.initLeftWeight;
 
 
-        trashMasterImageSlot.FreshInfo((float)levelData.initLeftWeight);
+        trashMasterImageSlot.FreshInfo(levelData.initLeftWeight);
 
 
         // Without factory park areas the mission bar is hidden, except in free mode.
