@@ -897,9 +897,7 @@ public class CarParkGameRule : MonoBehaviour
         // follow camera.
         if (!this.CheckSpecialViewName(this.cameraList[nowCameraIndex]))
         {
-            bool isSucceed = followCamera.ChangeCameraByName(cameraList[nowCameraIndex]);
-
-            if (!isSucceed)
+            if (!followCamera.ChangeCameraByName(cameraList[nowCameraIndex]))
             {
                 //如果视角有问题 那么切换下一个视角
                 NextCameraView(1);

@@ -53,9 +53,6 @@ public class MissionInfo : MonoBehaviour
         Debug.Log("当前收集垃圾：" + missionCurrentValue);
         Debug.Log("当前收集垃圾2：" + trashmasterCurrentTrashWeightValue);
 
-        float weightValue = 0;
-        weightValue = trashmasterCurrentTrashWeightValue;
-
         // A win needs delivered weight to reach the target. When the level has no factory park
         // areas, weight still on the truck also counts. With target 100, 60 delivered and 40 on
         // board, the level is won only without park areas.
