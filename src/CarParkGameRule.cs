@@ -296,7 +296,7 @@ public class CarParkGameRule : MonoBehaviour
             // 获得垃圾车的底部坐标
             Vector3 nowSelectCarCreatePos = SetGroundPosition.GetGroundPosition(nowSelectCarCreateTranslorm.transform.position, groundDetectDistance, groundLayer) + Vector3.up * carTargetOffset;
 
-            var gameObj = (GameObject)GameObject.Instantiate(Resources.Load("Bus/" + Main.Sington().GetUserData().nowcar), nowSelectCarCreatePos, nowSelectCarCreateTranslorm.transform.rotation);
+            var carObject = (GameObject)GameObject.Instantiate(Resources.Load("Bus/" + Main.Sington().GetUserData().nowcar), nowSelectCarCreatePos, nowSelectCarCreateTranslorm.transform.rotation);
 
 
             //初始車型
@@ -304,16 +304,16 @@ public class CarParkGameRule : MonoBehaviour
             // The container prefab comes from the car's current_master key and is mounted at
             // Chassis/ContainerPosition with a zeroed local pose.
             var container = (GameObject)GameObject.Instantiate(Resources.Load("Bus/" + nowCarData.current_master.Key));
-            container.transform.parent = gameObj.transform.FindChild("Chassis/ContainerPosition");
+            container.transform.parent = carObject.transform.FindChild("Chassis/ContainerPosition");
             container.transform.localPosition = Vector3.zero;
             container.transform.localRotation = Quaternion.identity;
-            this.trashmasterAnimator = gameObj.GetComponentInChildren<TrashmasterCarAnimator>();
+            this.trashmasterAnimator = carObject.GetComponentInChildren<TrashmasterCarAnimator>();
             this.trashmasterAnimator.Init();
             this.trashmasterAnimator.gameRule = this;
-            this.trashmasterSpecialCameraView = gameObj.GetComponentInChildren<SpecialCameraView>();
+            this.trashmasterSpecialCameraView = carObject.GetComponentInChildren<SpecialCameraView>();
 
-            this.userCar = gameObj.GetComponent<RCCCarControllerV2>();
-            this.followCamera.target = gameObj.transform;
+            this.userCar = carObject.GetComponent<RCCCarControllerV2>();
+            this.followCamera.target = carObject.transform;
             this.followCamera.UpdateCamera(true);
 
             //停止掉 这个
