@@ -296,7 +296,7 @@ public class CarParkGameRule : MonoBehaviour
             // 获得垃圾车的底部坐标
             Vector3 nowSelectCarCreatePos = SetGroundPosition.GetGroundPosition(nowSelectCarCreateTranslorm.transform.position, groundDetectDistance, groundLayer) + Vector3.up * carTargetOffset;
 
-            var gameObj = (GameObject)GameObject.Instantiate(Resources.Load("Bus/" + Main.Sington().GetUserData().nowcar), nowSelectCarCreatePos, nowSelectCarCreateTranslorm.transform.rotation);
+            var carObject = (GameObject)GameObject.Instantiate(Resources.Load("Bus/" + Main.Sington().GetUserData().nowcar), nowSelectCarCreatePos, nowSelectCarCreateTranslorm.transform.rotation);
 
 
             //初始車型
@@ -304,16 +304,16 @@ public class CarParkGameRule : MonoBehaviour
             // The container prefab comes from the car's current_master key and is mounted at
             // Chassis/ContainerPosition with a zeroed local pose.
             var container = (GameObject)GameObject.Instantiate(Resources.Load("Bus/" + nowCarData.current_master.Key));
-            container.transform.parent = gameObj.transform.FindChild("Chassis/ContainerPosition");
+            container.transform.parent = carObject.transform.FindChild("Chassis/ContainerPosition");
             container.transform.localPosition = Vector3.zero;
             container.transform.localRotation = Quaternion.identity;
-            this.trashmasterAnimator = gameObj.GetComponentInChildren<TrashmasterCarAnimator>();
+            this.trashmasterAnimator = carObject.GetComponentInChildren<TrashmasterCarAnimator>();
             this.trashmasterAnimator.Init();
             this.trashmasterAnimator.gameRule = this;
-            this.trashmasterSpecialCameraView = gameObj.GetComponentInChildren<SpecialCameraView>();
+            this.trashmasterSpecialCameraView = carObject.GetComponentInChildren<SpecialCameraView>();
 
-            this.userCar = gameObj.GetComponent<RCCCarControllerV2>();
-            this.followCamera.target = gameObj.transform;
+            this.userCar = carObject.GetComponent<RCCCarControllerV2>();
+            this.followCamera.target = carObject.transform;
             this.followCamera.UpdateCamera(true);
 
             //停止掉 这个
@@ -364,7 +364,7 @@ public class CarParkGameRule : MonoBehaviour
 
         if (GoogleAnalyticsV4.instance)
         {
-            GoogleAnalyticsV4.instance.LogEvent("PlayLevel", "EndlessMode", "money", (long)0);
+            GoogleAnalyticsV4.instance.LogEvent("PlayLevel", "EndlessMode", "money", 0);
         }
     }
 
@@ -492,7 +492,7 @@ public class CarParkGameRule : MonoBehaviour
 
         if (GoogleAnalyticsV4.instance)
         {
-            GoogleAnalyticsV4.instance.LogEvent("PlayLevel", "Level" + level, "money", (long)0);
+            GoogleAnalyticsV4.instance.LogEvent("PlayLevel", "Level" + level, "money", 0);
         }
     }
 
@@ -799,7 +799,7 @@ public class CarParkGameRule : MonoBehaviour
         }
 
         //检查是否解锁无限模式 解锁时写入通知消息
-        if (ModeInfo.GetSington().NowStarNumber() >= (int)Main.Sington().GetUserData().unlockStarsNumber && PlayerPrefs.GetInt(ModeInfo.GetSington().HaveEnteredFreeMode) == 0)
+        if (ModeInfo.GetSington().NowStarNumber() >= Main.Sington().GetUserData().unlockStarsNumber && PlayerPrefs.GetInt(ModeInfo.GetSington().HaveEnteredFreeMode) == 0)
         {
             FreeModHit.ShowHit("ENDLESS MODE  has been unlocked !!!");
         }
@@ -897,9 +897,7 @@ public class CarParkGameRule : MonoBehaviour
         // follow camera.
         if (!this.CheckSpecialViewName(this.cameraList[nowCameraIndex]))
         {
-            bool isSucceed = followCamera.ChangeCameraByName(cameraList[nowCameraIndex]);
-
-            if (!isSucceed)
+            if (!followCamera.ChangeCameraByName(cameraList[nowCameraIndex]))
             {
                 //如果视角有问题 那么切换下一个视角
                 NextCameraView(1);
